@@ -1,0 +1,32 @@
+public class CXPCalibrationWizardExt : CXPCalibrationWizard
+{
+	public CXPCalibrationWizardExt()
+	{
+	}
+
+	private void ReleaseManagedResources()
+	{
+	}
+
+	[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+	protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+	{
+		// Disposing path releases managed resources first; the finally ensures base.Dispose(true)
+		// runs even if that release throws.
+		if (A_0)
+		{
+			try
+			{
+				ReleaseManagedResources();
+			}
+			finally
+			{
+				base.Dispose(true);
+			}
+		}
+		else
+		{
+			base.Dispose(false);
+		}
+	}
+}
