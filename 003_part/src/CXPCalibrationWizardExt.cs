@@ -4,6 +4,15 @@ public class CXPCalibrationWizardExt : CXPCalibrationWizard
 	{
 	}
 
+	/// <summary>
+	/// The host answers for the analyzer's security switch.
+	/// </summary>
+	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+	public override bool IsSecuritySwitchLocked()
+	{
+		return NativeMethods.IsSecuritySwitchLocked();
+	}
+
 	private void ReleaseManagedResources()
 	{
 	}

@@ -45,4 +45,67 @@ public class XPTABLEExt : XPTABLE2
 		}
 		return result;
 	}
+
+	public override unsafe void Set(string strCol, int nRow, int val)
+	{
+		// A null table pointer sets nothing.
+		if (m_pTable != null)
+		{
+			XPTABLE* ptr = (XPTABLE*)m_pTable;
+			NativeMethods.SetTableData(ptr, strCol, nRow, val);
+		}
+	}
+
+	public override unsafe void Set(string strCol, int nRow, float val)
+	{
+		if (m_pTable != null)
+		{
+			XPTABLE* ptr = (XPTABLE*)m_pTable;
+			NativeMethods.SetTableData(ptr, strCol, nRow, val);
+		}
+	}
+
+	public override unsafe void Get(string strCol, int nRow, ref int val)
+	{
+		// A null table pointer leaves val as it is.
+		if (m_pTable != null)
+		{
+			XPTABLE* ptr = (XPTABLE*)m_pTable;
+			NativeMethods.GetTableData(ptr, strCol, nRow, ref val);
+		}
+	}
+
+	public override unsafe void Get(string strCol, int nRow, ref float val)
+	{
+		if (m_pTable != null)
+		{
+			XPTABLE* ptr = (XPTABLE*)m_pTable;
+			NativeMethods.GetTableData(ptr, strCol, nRow, ref val);
+		}
+	}
+
+	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+	public override unsafe bool IsValidColumn(string strCol)
+	{
+		bool result = false;
+		if (m_pTable != null)
+		{
+			XPTABLE* ptr = (XPTABLE*)m_pTable;
+			result = NativeMethods.IsValidTableColumn(ptr, strCol);
+		}
+		return result;
+	}
+
+	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+	public override unsafe bool WriteTableData()
+	{
+		bool result = false;
+		if (m_pTable != null)
+		{
+			XPTABLE* ptr = (XPTABLE*)m_pTable;
+			// As for the read, zero from the native write means success.
+			result = NativeMethods.WriteTableData(ptr) == 0;
+		}
+		return result;
+	}
 }

@@ -2,10 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using SMS.Windows.Forms;
-using XPCLR.ChangeModuleWizardPages;
 using System.Windows.Forms;
-using XPCP.UM;
-using XPCC.UM;
 using System.Reflection;
 using System.Resources;
 

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using SMS.Windows.Forms;
 using System.Windows.Forms;
-using XPCP.UM;
-using XPCC.UM;
 
 namespace XPCLR
 {   

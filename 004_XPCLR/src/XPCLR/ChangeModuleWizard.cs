@@ -376,5 +376,21 @@ namespace XPCLR
                 }
             }
         }
+
+        private void KillAllPageTimer()
+        {
+            // Each page keeps its poll timer in a field of its own; every one of them is stopped.
+            foreach (Control ctlPage in Controls)
+            {
+                foreach (System.Reflection.FieldInfo fiField in ctlPage.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+                {
+                    Timer tmrPage = fiField.GetValue(ctlPage) as Timer;
+                    if (tmrPage != null)
+                    {
+                        tmrPage.Enabled = false;
+                    }
+                }
+            }
+        } // KillAllPageTimer
     }
 }

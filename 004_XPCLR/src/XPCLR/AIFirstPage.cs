@@ -1,0 +1,134 @@
+using System.Runtime.ExceptionServices;
+using System.Windows.Forms;
+using SMS.Windows.Forms;
+
+namespace XPCLR
+{
+	public class AIFirstPage : WizardPage
+	{
+		private System.ComponentModel.Container components = null;
+		protected Label m_subtitleLabel;
+		protected Label m_titleLabel;
+		protected Panel m_headerPanel;
+		private Label m_description;
+		private Label label2;
+
+		public AIFirstPage()
+		{
+			// This call is required by the Windows Form Designer.
+			InitializeComponent();
+		}
+
+		// Component overrides dispose to clean up the component list.
+		[HandleProcessCorruptedStateExceptions]
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				try 
+				{	
+					if (components != null)
+						components.Dispose();
+				} 
+				finally
+				{
+					base.Dispose(disposing);
+				}
+			}
+			else
+			{
+				base.Dispose(false);
+			}
+		}
+
+		#region Windows Form Designer generated code
+		private void InitializeComponent()
+		{
+			m_description = new Label();
+			label2 = new Label();
+			m_subtitleLabel = new Label();
+			m_titleLabel = new Label();
+			m_headerPanel = new Panel();
+			SuspendLayout();
+			// 
+			// m_description
+			// 
+			m_description.Location = new System.Drawing.Point(90, 80);
+			m_description.Name = "m_description";
+			m_description.Size = new System.Drawing.Size(292, 39);
+			m_description.TabIndex = 14;
+			m_description.Text = "Welcome to the Analog Input Calibration Assistant. This assistant will guide you through the steps to calibrate the Analog Input.";
+			// 
+			// label2
+			// 
+			label2.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			label2.Location = new System.Drawing.Point(90, 200);
+			label2.Name = "label2";
+			label2.Size = new System.Drawing.Size(292, 20);
+			label2.TabIndex = 15;
+			label2.Text = "Click Next to continue.";
+			// 
+			// m_subtitleLabel
+			// 
+			m_subtitleLabel.BackColor = System.Drawing.Color.White;
+			m_subtitleLabel.Location = new System.Drawing.Point(41, 32);
+			m_subtitleLabel.Name = "m_subtitleLabel";
+			m_subtitleLabel.Size = new System.Drawing.Size(389, 14);
+			m_subtitleLabel.TabIndex = 13;
+			m_subtitleLabel.Text = "Step 1 of 4";
+			// 
+			// m_titleLabel
+			// 
+			m_titleLabel.BackColor = System.Drawing.Color.White;
+			m_titleLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			m_titleLabel.Location = new System.Drawing.Point(20, 10);
+			m_titleLabel.Name = "m_titleLabel";
+			m_titleLabel.Size = new System.Drawing.Size(410, 20);
+			m_titleLabel.TabIndex = 12;
+			m_titleLabel.Text = "Analog Input Calibration";
+			// 
+			// m_headerPanel
+			// 
+			m_headerPanel.BackColor = System.Drawing.Color.White;
+			m_headerPanel.Location = new System.Drawing.Point(1, 0);
+			m_headerPanel.Name = "m_headerPanel";
+			m_headerPanel.Size = new System.Drawing.Size(474, 59);
+			m_headerPanel.TabIndex = 11;
+			// 
+			// AIFirstPage
+			// 
+			AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			AutoScaleMode = AutoScaleMode.Font;
+			Controls.Add(m_description);
+			Controls.Add(label2);
+			Controls.Add(m_subtitleLabel);
+			Controls.Add(m_titleLabel);
+			Controls.Add(m_headerPanel);
+			Name = "AIFirstPage";
+			Size = new System.Drawing.Size(470, 275);
+			ResumeLayout(false);
+		}
+		#endregion
+
+/// <summary>
+/// The title is rebuilt each time the page becomes active so it follows the current AI number. Only Next is offered.
+/// Help page 1 selects XpHelp.IntArray[0].
+/// </summary>
+protected override bool OnSetActive()
+{
+    AICalWizard m_ptrAICalWizard = null;
+    m_ptrAICalWizard = (AICalWizard)Wizard;
+
+    m_titleLabel.Text = m_ptrAICalWizard.GetAITitle();
+
+    // Next
+    m_ptrAICalWizard.SetWizardButtons( WizardButton.Next );
+
+    // Help Page Number
+    m_ptrAICalWizard.XpHelp.PageNumber = 1;
+
+    return true;
+}
+
+	}
+}

@@ -1,0 +1,133 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using SMS.Windows.Forms;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace XPCLR.Tests
+{
+	/// <summary>
+	/// Drives a modal form as a user would. Each step runs from a timer tick, once the step before
+	/// it has returned or is waiting in a message box, which the next step can then read and answer.
+	/// </summary>
+	static class Ui
+	{
+		private class NotYet : Exception
+		{
+		}
+
+		public static DialogResult Run(Form form, params Action[] steps)
+		{
+			Exception failure = null;
+			int next = 0;
+			DateTime waitSince = DateTime.MaxValue;
+			Action<Exception> fail = ex =>
+			{
+				failure = failure ?? ex;
+				next = steps.Length + 1;
+				foreach (Form open in Application.OpenForms.Cast<Form>().Reverse().ToList())
+					open.Close();
+			};
+			Action tick = null;
+			tick = () =>
+			{
+				// A timer of its own for the next step, so the script goes on while this step waits
+				// in a message box.
+				if (next > steps.Length)
+					return;
+				After(100, tick);
+				if (next == steps.Length)
+				{
+					fail(new Exception("the form is still open after the last step"));
+					return;
+				}
+				int step = next++;
+				try
+				{
+					steps[step]();
+					waitSince = DateTime.MaxValue;
+				}
+				catch (NotYet)
+				{
+					next = step;
+					if (waitSince == DateTime.MaxValue)
+						waitSince = DateTime.Now;
+					else if (DateTime.Now - waitSince > TimeSpan.FromSeconds(20))
+						fail(new TimeoutException("step " + step + " waited too long"));
+				}
+				catch (Exception ex)
+				{
+					fail(ex);
+				}
+			};
+			After(100, tick);
+			DialogResult result = form.ShowDialog();
+			next = steps.Length + 1;
+			if (failure != null)
+				throw failure;
+			return result;
+		}
+
+		private static void After(int milliseconds, Action action)
+		{
+			Timer timer = new Timer();
+			timer.Interval = milliseconds;
+			timer.Tick += (sender, e) =>
+			{
+				timer.Stop();
+				timer.Dispose();
+				action();
+			};
+			timer.Start();
+		}
+
+		/// <summary>
+		/// A step that holds the script until the condition is met.
+		/// </summary>
+		public static Action Until(Func<bool> condition)
+		{
+			return () =>
+			{
+				if (!condition())
+					throw new NotYet();
+			};
+		}
+
+		public static Action Click(Form form, string name)
+		{
+			return () => ((Button)form.Controls[name]).PerformClick();
+		}
+
+		public static string Page(Form wizard)
+		{
+			return wizard.Controls.OfType<WizardPage>().Single(page => page.Visible).GetType().Name;
+		}
+
+		public static T Find<T>(Control parent, string name) where T : Control
+		{
+			return (T)parent.Controls.Find(name, true).Single();
+		}
+
+		private static Form MessageBoxForm()
+		{
+			return Application.OpenForms.Cast<Form>().LastOrDefault(form => form.GetType().Name == "MessageBoxForm");
+		}
+
+		/// <summary>
+		/// Reads the open message box's text into messages and presses its button.
+		/// </summary>
+		public static Action Answer(System.Collections.Generic.List<string> messages, string button = "OK")
+		{
+			return () =>
+			{
+				Form box = MessageBoxForm();
+				if (box == null)
+					throw new NotYet();
+				messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+				box.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == button).PerformClick();
+			};
+		}
+	}
+}
