@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Xunit;
@@ -6,16 +7,24 @@ namespace XPCLR.Tests
 {
 	public unsafe class AICalWizardTests
 	{
-		private static AICalWizard Start(int nAINum)
+		private readonly Func<string[]> m_writes;
+		private readonly List<string> m_messages = new List<string>();
+
+		public AICalWizardTests()
 		{
 			Analyzer.PowerUp();
+			m_writes = Ui.CaptureWrites();
+		}
+
+		private static AICalWizard Start(int nAINum)
+		{
 			return Program.CreateAICalWizard(nAINum, Program.Allocate<CDialogEx>());
 		}
 
 		[Fact]
-		public void StepsThroughItsFourPagesAndFinishes()
+		public void StepsThroughItsFourPagesWritingFullScaleThenUpdate()
 		{
-			AICalWizard wizard = Start(1);
+			AICalWizard wizard = Start(2);
 			List<string> pages = new List<string>();
 			DialogResult result = Ui.Run(wizard,
 				() => pages.Add(Ui.Page(wizard)), Ui.Click(wizard, "m_nextButton"),
@@ -24,6 +33,38 @@ namespace XPCLR.Tests
 				() => pages.Add(Ui.Page(wizard)), Ui.Click(wizard, "m_finishButton"));
 			Assert.Equal(new[] { "AIFirstPage", "AISecondPage", "AIThird_Page", "AIFourthPage" }, pages);
 			Assert.Equal(DialogResult.OK, result);
+			Assert.Equal(new[] { "Analog Input Config, row 1: do_cal = 3", "Analog Input Config, row 1: do_cal = 0" }, m_writes());
+		}
+
+		[Fact]
+		public void CancelRestoresOnceAndClosing()
+		{
+			AICalWizard wizard = Start(1);
+			DialogResult result = Ui.Run(wizard, Ui.Click(wizard, "m_nextButton"), Ui.Click(wizard, "m_cancelButton"));
+			Assert.Equal(DialogResult.Cancel, result);
+			Assert.Equal(new[] { "Analog Input Config, row 0: do_cal = 4" }, m_writes());
+		}
+
+		[Fact]
+		public void InputPastTheTableIsReportedAndNothingWritten()
+		{
+			AICalWizard wizard = Start(3);
+			Ui.Run(wizard, Ui.Click(wizard, "m_cancelButton"), Ui.Answer(m_messages));
+			Assert.Equal(new[] { "Invalid Analog Input Index 2" }, m_messages);
+			Assert.Empty(m_writes());
+		}
+
+		[Fact]
+		public void LockedSwitchKeepsTheStepAndWritesNothing()
+		{
+			AICalWizard wizard = Start(1);
+			string page = null;
+			Analyzer.SecuritySwitchLocked = true;
+			Ui.Run(wizard, Ui.Click(wizard, "m_nextButton"), Ui.Click(wizard, "m_nextButton"), Ui.Answer(m_messages),
+				() => page = Ui.Page(wizard), Ui.Click(wizard, "m_cancelButton"));
+			Assert.Equal(new[] { "GC is locked - Changes are not allowed" }, m_messages);
+			Assert.Equal("AISecondPage", page);
+			Assert.Empty(m_writes());
 		}
 	}
 }

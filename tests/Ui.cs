@@ -95,6 +95,16 @@ namespace XPCLR.Tests
 			};
 		}
 
+		/// <summary>
+		/// The lines the analyzer prints from now on, one for each value it receives.
+		/// </summary>
+		public static Func<string[]> CaptureWrites()
+		{
+			System.IO.StringWriter writer = new System.IO.StringWriter();
+			Console.SetOut(writer);
+			return () => writer.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+		}
+
 		public static Action Click(Form form, string name)
 		{
 			return () => ((Button)form.Controls[name]).PerformClick();

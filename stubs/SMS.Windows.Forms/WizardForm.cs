@@ -32,6 +32,7 @@ namespace SMS.Windows.Forms
 		private List<WizardPage> m_lstPages;
 		private int m_nActivePage;
 		private DialogResult m_enmDialogResult;
+		private bool m_bInButtonClick;
 
 		/// <summary>
 		/// The default layout fits a 490 by 361 client area; a form of another size moves the
@@ -64,7 +65,7 @@ namespace SMS.Windows.Forms
 
 		private Button AddButton(string strName, string strText, int nLeft)
 		{
-			Button button = new Button();
+			Button button = new WizardFormButton();
 			button.Name = strName;
 			button.Text = strText;
 			button.Bounds = new Rectangle(nLeft, 326, 75, 23);
@@ -73,9 +74,9 @@ namespace SMS.Windows.Forms
 		}
 
 		/// <summary>
-		/// As on Windows, a result other than None closes a modal wizard only once the handler that
-		/// set it has returned, so a later handler can still set None and stay open. (Mono's own
-		/// DialogResult closes at once, and a Button's DialogResult sets that one.)
+		/// As on Windows, a result other than None set in a button's Click closes a modal wizard only
+		/// once all the Click handlers have run, so a later handler can still set None and stay
+		/// open. (Mono's own DialogResult closes at once, and a Button's DialogResult sets that one.)
 		/// </summary>
 		public new DialogResult DialogResult
 		{
@@ -86,10 +87,8 @@ namespace SMS.Windows.Forms
 			set
 			{
 				m_enmDialogResult = value;
-				if (value != DialogResult.None && IsHandleCreated)
-				{
-					BeginInvoke(new MethodInvoker(CloseWithDialogResult));
-				}
+				if (!m_bInButtonClick)
+					CloseWithDialogResult();
 			}
 		}
 
@@ -101,6 +100,24 @@ namespace SMS.Windows.Forms
 				base.DialogResult = m_enmDialogResult;
 			else
 				Close();
+		}
+
+		private class WizardFormButton : Button
+		{
+			protected override void OnClick(EventArgs e)
+			{
+				WizardForm wizard = (WizardForm)FindForm();
+				wizard.m_bInButtonClick = true;
+				try
+				{
+					base.OnClick(e);
+				}
+				finally
+				{
+					wizard.m_bInButtonClick = false;
+				}
+				wizard.CloseWithDialogResult();
+			}
 		}
 
 		/// <summary>
