@@ -110,6 +110,14 @@ namespace XPCLR.Tests
 			return () => ((Button)form.Controls[name]).PerformClick();
 		}
 
+		/// <summary>
+		/// A click as the user's mouse gives it, for controls that have no PerformClick.
+		/// </summary>
+		public static Action UserClick(Control parent, string name)
+		{
+			return () => typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Find<Control>(parent, name), new object[] { EventArgs.Empty });
+		}
+
 		public static string Page(Form wizard)
 		{
 			return wizard.Controls.OfType<WizardPage>().Single(page => page.Visible).GetType().Name;
@@ -118,6 +126,40 @@ namespace XPCLR.Tests
 		public static T Find<T>(Control parent, string name) where T : Control
 		{
 			return (T)parent.Controls.Find(name, true).Single();
+		}
+
+		/// <summary>
+		/// Types a value into a grid cell and leaves the cell, as the user does.
+		/// </summary>
+		public static Action Edit(DataGridView grid, int col, int row, string text)
+		{
+			return () =>
+			{
+				grid.CurrentCell = grid.Rows[row - 1].Cells[col - 1];
+				grid.BeginEdit(true);
+				grid.EditingControl.Text = text;
+				grid.EndEdit();
+			};
+		}
+
+		public static Action PressKey(Control control, Keys key)
+		{
+			return () => typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { new KeyEventArgs(key) });
+		}
+
+		/// <summary>
+		/// Types the path into the open file dialog and presses Open.
+		/// </summary>
+		public static Action ChooseFile(string path)
+		{
+			return () =>
+			{
+				Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(form => form.Text == "Open");
+				if (dialog == null)
+					throw new NotYet();
+				dialog.Controls.OfType<ComboBox>().Single(box => box.Text == "").Text = path;
+				dialog.Controls.OfType<Button>().Single(button => button.Text == "Open").PerformClick();
+			};
 		}
 
 		private static Form MessageBoxForm()

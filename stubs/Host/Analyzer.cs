@@ -2,6 +2,7 @@
 // write stores what was set and prints one line for each value, so a user sees what it received.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 public static unsafe class Analyzer
 {
@@ -13,11 +14,38 @@ public static unsafe class Analyzer
 	public static bool SecuritySwitchLocked;
 
 	/// <summary>
+	/// Raised when the module validation is finished on the analyzer's front panel.
+	/// </summary>
+	public static bool FinishedOnFrontPanel;
+
+	public static bool AutoCalcMethane;
+
+	/// <summary>
+	/// The lower and upper limits of the columns the module validation assistant checks.
+	/// </summary>
+	public static Dictionary<string, double[]> Limits;
+
+	/// <summary>
+	/// The longest calibration certificate id the CDT_CV_1 table holds.
+	/// </summary>
+	public const int CertIdLength = 32;
+
+	private static DateTime s_dtTimeout;
+
+	/// <summary>
 	/// Starts the analyzer with its tables and settings as they are at power-up.
 	/// </summary>
 	public static void PowerUp()
 	{
 		SecuritySwitchLocked = false;
+		FinishedOnFrontPanel = false;
+		AutoCalcMethane = true;
+		s_dtTimeout = DateTime.MaxValue;
+		Limits = new Dictionary<string, double[]>();
+		Limits["calibration_conc"] = new double[] { 0, 100 };
+		Limits["cal_conc_uncertainty"] = new double[] { 0, 5 };
+		Limits["cal_gas_cert_cv"] = new double[] { 30, 50 };
+		Limits["cv_check_allowed_dev"] = new double[] { 0, 10 };
 		s_lstTables = new List<AnalyzerTable>();
 		s_lstTables.Add(new AnalyzerTable("Analog Input Config", new string[] { "do_cal" },
 			new object[] { 0 },
@@ -30,6 +58,15 @@ public static unsafe class Analyzer
 			new object[] { 4f }));
 		s_lstTables.Add(new AnalyzerTable("GC Config", new string[] { "change_module_finish", "changed_module" },
 			new object[] { 0, 0 }));
+		s_lstTables.Add(new AnalyzerTable("Component Data", new string[] { "component_name", "calibration_conc", "cal_conc_uncertainty", "unit" },
+			new object[] { "Methane", 90f, 0.5f, "UNIT_MOLE_PCT" },
+			new object[] { "Ethane", 5f, 0.05f, "UNIT_MOLE_PCT" },
+			new object[] { "Propane", 2f, 0.02f, "UNIT_MOLE_PCT" },
+			new object[] { "n-Butane", 1f, 0.01f, "UNIT_MOLE_PCT" },
+			new object[] { "Nitrogen", 1.5f, 0.02f, "UNIT_MOLE_PCT" },
+			new object[] { "Carbon Dioxide", 0.5f, 0.01f, "UNIT_MOLE_PCT" }));
+		s_lstTables.Add(new AnalyzerTable("CDT_CV_1", new string[] { "cal_gas_cert_cv", "cv_check_allowed_dev", "calculated_cv", "cal_gas_cert_id" },
+			new object[] { "38.5", "2", "38.42", "CERT-0001" }));
 	}
 
 	public static int TableIndex(string strName)
@@ -45,6 +82,52 @@ public static unsafe class Analyzer
 	public static AnalyzerTable Table(string strName)
 	{
 		return s_lstTables[TableIndex(strName)];
+	}
+
+	/// <summary>
+	/// Restarts the inactivity timeout; one of no length never runs out.
+	/// </summary>
+	public static void RestartTimeout(int nSeconds)
+	{
+		s_dtTimeout = nSeconds > 0 ? DateTime.Now.AddSeconds(nSeconds) : DateTime.MaxValue;
+	}
+
+	public static bool IsTimedOut
+	{
+		get
+		{
+			return DateTime.Now > s_dtTimeout;
+		}
+	}
+
+	/// <summary>
+	/// Copies the configuration file, when there is one, into a new temporary folder.
+	/// </summary>
+	public static string ExtractConfigFile(string strFilePath)
+	{
+		string strFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		Directory.CreateDirectory(strFolder);
+		if (File.Exists(strFilePath))
+			File.Copy(strFilePath, Path.Combine(strFolder, Path.GetFileName(strFilePath)));
+		Console.WriteLine("Configuration extracted to {0}", strFolder);
+		return strFolder;
+	}
+
+	/// <summary>
+	/// Restores a configuration file that exists and can be read.
+	/// </summary>
+	public static bool RestoreConfiguration(string strFilePath)
+	{
+		try
+		{
+			File.ReadAllBytes(strFilePath);
+		}
+		catch (Exception)
+		{
+			return false;
+		}
+		Console.WriteLine("Configuration restored from {0}", strFilePath);
+		return true;
 	}
 
 	/// <summary>

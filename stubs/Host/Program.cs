@@ -117,6 +117,8 @@ public static unsafe class Program
 	{
 		ChangeModuleWizard wizard = new ChangeModuleWizard(nModuleValStartStatus);
 		wizard.ChangeModule = new XPChangeModuleExt();
+		// The analyzer's inactivity timeout, in seconds.
+		wizard.ChangeModule.m_nPageTimeoutInterval = 600;
 		wizard.GCConfigTable = OpenTable("GC Config");
 		wizard.XpHelp = new XPHelpExt(pMainWindow);
 		return wizard;

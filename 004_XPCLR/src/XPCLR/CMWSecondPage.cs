@@ -753,7 +753,7 @@ namespace XPCLR
 							// empty cell fails the parse and counts as invalid.
 							if (!double.TryParse(m_Spread.Text, out dataValue))
 							{
-								strMsg = string.Format("Invalid value at Column:{0}, Row:{1}\r\n", "Cal Conc Uncertainty", nRowCounter.ToString());
+								strMsg = string.Format("Invalid value at Column:{0}, Row:{1}\r\n", strColName, nRowCounter.ToString());
 								strErrorMsg = strErrorMsg + strMsg;
 								bValue = false;
 							}
@@ -764,14 +764,14 @@ namespace XPCLR
 								if (!(maxValue >= dataValue))
 								{
 									strMsg = "";
-									strMsg = string.Format("Column:{0}, Row:{1} exceeding its upper limit. Limit is {2}\r\n", "Cal Conc Uncertainty", nRowCounter.ToString(), maxValue.ToString());
+									strMsg = string.Format("Column:{0}, Row:{1} exceeding its upper limit. Limit is {2}\r\n", strColName, nRowCounter.ToString(), maxValue.ToString());
 									strErrorMsg = strErrorMsg + strMsg;
 									bValue = false;
 								}
 								if (!(minValue <= dataValue))
 								{
 									strMsg = "";
-									strMsg = string.Format("Column:{0}, Row:{1} value lower than its limit. Limit is {2}\r\n", "Cal Conc Uncertainty", nRowCounter.ToString(), minValue.ToString());
+									strMsg = string.Format("Column:{0}, Row:{1} value lower than its limit. Limit is {2}\r\n", strColName, nRowCounter.ToString(), minValue.ToString());
 									strErrorMsg = strErrorMsg + strMsg;
 									bValue = false;
 								}
