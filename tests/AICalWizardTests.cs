@@ -9,6 +9,7 @@ namespace XPCLR.Tests
 	{
 		private readonly Func<string[]> m_writes;
 		private readonly List<string> m_messages = new List<string>();
+		private readonly CDialogEx* m_pDialog = Program.Allocate<CDialogEx>();
 
 		public AICalWizardTests()
 		{
@@ -16,9 +17,9 @@ namespace XPCLR.Tests
 			m_writes = Ui.CaptureWrites();
 		}
 
-		private static AICalWizard Start(int nAINum)
+		private AICalWizard Start(int nAINum)
 		{
-			return Program.CreateAICalWizard(nAINum, Program.Allocate<CDialogEx>());
+			return Program.CreateAICalWizard(nAINum, m_pDialog);
 		}
 
 		[Fact]
@@ -26,12 +27,14 @@ namespace XPCLR.Tests
 		{
 			AICalWizard wizard = Start(2);
 			List<string> pages = new List<string>();
+			Action see = () => pages.Add(Ui.Page(wizard) + " " + m_pDialog->m_dialog.m_nIDHelp);
 			DialogResult result = Ui.Run(wizard,
-				() => pages.Add(Ui.Page(wizard)), Ui.Click(wizard, "m_nextButton"),
-				() => pages.Add(Ui.Page(wizard)), Ui.Click(wizard, "m_nextButton"),
-				() => pages.Add(Ui.Page(wizard)), Ui.Click(wizard, "m_nextButton"),
-				() => pages.Add(Ui.Page(wizard)), Ui.Click(wizard, "m_finishButton"));
-			Assert.Equal(new[] { "AIFirstPage", "AISecondPage", "AIThird_Page", "AIFourthPage" }, pages);
+				see, Ui.Click(wizard, "m_nextButton"),
+				see, Ui.Click(wizard, "m_nextButton"),
+				see, Ui.Click(wizard, "m_nextButton"),
+				see, Ui.Click(wizard, "m_finishButton"));
+			// Each step also sets the host dialog's help id.
+			Assert.Equal(new[] { "AIFirstPage 21001", "AISecondPage 21002", "AIThird_Page 21003", "AIFourthPage 21004" }, pages);
 			Assert.Equal(DialogResult.OK, result);
 			Assert.Equal(new[] { "Analog Input Config, row 1: do_cal = 3", "Analog Input Config, row 1: do_cal = 0" }, m_writes());
 		}

@@ -117,13 +117,15 @@ namespace XPCLR.Tests
 		[Fact]
 		public void StartedForTheOtherModuleItHasFourSteps()
 		{
-			ChangeModuleWizard wizard = Start(XP_MODULE_VAL_START_STATUS.XP_MVA_OTHER_MODULE_STARTED);
+			CWnd* pMainWindow = Program.CreateMainWindow();
+			ChangeModuleWizard wizard = Program.CreateChangeModuleWizard((int)XP_MODULE_VAL_START_STATUS.XP_MVA_OTHER_MODULE_STARTED, pMainWindow);
 			List<string> seen = new List<string>();
-			Action see = () => seen.Add(Ui.Page(wizard) + " " + Subtitle(wizard));
+			// Each step also sets the context help id of the host's window.
+			Action see = () => seen.Add(Ui.Page(wizard) + " " + Subtitle(wizard) + " " + NativeMethods.GetWindowContextHelpId(pMainWindow->m_hWnd));
 			Ui.Run(wizard,
 				see, Ui.Click(wizard, "m_nextButton"), see, Ui.Click(wizard, "m_nextButton"), see, Ui.Click(wizard, "m_nextButton"), see,
 				Ui.Click(wizard, "m_finishButton"));
-			Assert.Equal(new[] { "CMWSecondPage Step 1 of 4", "CMWCalibCertPage Step 2 of 4", "CMWEditCVDataPage Step 3 of 4", "CMWThirdPage Step 4 of 4" }, seen);
+			Assert.Equal(new[] { "CMWSecondPage Step 1 of 4 23002", "CMWCalibCertPage Step 2 of 4 23003", "CMWEditCVDataPage Step 3 of 4 23004", "CMWThirdPage Step 4 of 4 23005" }, seen);
 		}
 
 		[Fact]

@@ -32,6 +32,13 @@ public static unsafe class NativeMethods
 		s_mapContextHelpIds[hWnd] = nHelpId;
 	}
 
+	public static uint GetWindowContextHelpId(int hWnd)
+	{
+		uint nHelpId;
+		s_mapContextHelpIds.TryGetValue(hWnd, out nHelpId);
+		return nHelpId;
+	}
+
 	public static int GetTableStoredRows(XPTABLE* pTable)
 	{
 		return Analyzer.Table(pTable).StoredRows;

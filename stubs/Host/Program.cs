@@ -37,27 +37,34 @@ public static unsafe class Program
 				Console.Error.WriteLine("Usage: XPCLR.exe ai [n] | ao [n] | cmw [status] | about");
 				return 2;
 		}
-		try
+		if (form is XpAboutForm && Type.GetType("Mono.Runtime") != null)
 		{
-			form.ShowDialog(new CXPCMWParent(MainWindow.Handle));
-		}
-		catch (NotImplementedException e)
-		{
-			// Mono has no ActiveX, so the About box's logo control cannot be shown there.
-			Console.Error.WriteLine(form.Text + " cannot be shown here: " + e.Message);
+			// The About box holds an ActiveX control, and Mono has no ActiveX to show it with.
+			Console.Error.WriteLine("The About box cannot be shown on Mono, which has no ActiveX.");
 			return 1;
 		}
+		form.ShowDialog(new CXPCMWParent(MainWindow.Handle));
 		return 0;
 	}
 
 	/// <summary>
-	/// A zeroed native object, as the host would allocate it.
+	/// A zeroed native object, as the host would allocate it; it is freed when the process exits,
+	/// as a mixed-mode module frees its native state.
 	/// </summary>
 	public static T* Allocate<T>() where T : unmanaged
 	{
-		T* p = (T*)Marshal.AllocHGlobal(sizeof(T));
-		*p = default(T);
-		return p;
+		IntPtr pNative = Marshal.AllocHGlobal(sizeof(T));
+		*(T*)pNative = default(T);
+		ModuleSupport.ModuleUninitializer._ModuleUninitializer.AddHandler(delegate
+		{
+			// The handlers may run for both the domain's unload and the process's exit.
+			if (pNative != IntPtr.Zero)
+			{
+				Marshal.FreeHGlobal(pNative);
+				pNative = IntPtr.Zero;
+			}
+		});
+		return (T*)pNative;
 	}
 
 	private static Form MainWindow
@@ -92,11 +99,13 @@ public static unsafe class Program
 		return new XPTABLEExt((nint)pTable);
 	}
 
+	// The help ids in IntArray are the host's, one for each step of the assistant.
 	public static AICalWizard CreateAICalWizard(int nAINum, CDialogEx* pDialog)
 	{
 		AICalWizard wizard = new AICalWizard();
 		wizard.AIConfigTable = OpenTable("Analog Input Config");
 		wizard.XpHelp = new XPHelpExt(pDialog);
+		wizard.XpHelp.IntArray = new int[] { 21001, 21002, 21003, 21004 };
 		wizard.m_ptrCalibrationWizardExt = new CXPCalibrationWizardExt();
 		wizard.SetAINum(nAINum);
 		return wizard;
@@ -108,6 +117,7 @@ public static unsafe class Program
 		wizard.AOConfigTable = OpenTable("Analog Output Config");
 		wizard.AOStatusTable = OpenTable("Analog Output Status");
 		wizard.XpHelp = new XPHelpExt(pDialog);
+		wizard.XpHelp.IntArray = new int[] { 22001, 22002, 22003, 22004 };
 		wizard.m_ptrCalibrationWizardExt = new CXPCalibrationWizardExt();
 		wizard.SetAONum(nAONum);
 		return wizard;
@@ -121,6 +131,7 @@ public static unsafe class Program
 		wizard.ChangeModule.m_nPageTimeoutInterval = 600;
 		wizard.GCConfigTable = OpenTable("GC Config");
 		wizard.XpHelp = new XPHelpExt(pMainWindow);
+		wizard.XpHelp.IntArray = new int[] { 23001, 23002, 23003, 23004, 23005 };
 		return wizard;
 	}
 

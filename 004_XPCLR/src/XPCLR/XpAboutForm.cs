@@ -291,6 +291,7 @@ namespace XPCLR
             this.Controls.Add(this.labelCopyright);
             this.Controls.Add(this.labelVersion);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.KeyPreview = true;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "XpAboutForm";
@@ -437,7 +438,7 @@ namespace XPCLR
 
         private void XpAboutForm_KeyDown(object __unnamed000, System.Windows.Forms.KeyEventArgs e)
         {
-            // Receives Escape only when the form gets key events before its focused control.
+            // KeyPreview gives the form the key events before its focused control.
             if (e.KeyCode == System.Windows.Forms.Keys.Escape)
             {
                 Close();
