@@ -134,15 +134,13 @@ namespace XPCLR.Tests
 			ChangeModuleWizard wizard = Start(XP_MODULE_VAL_START_STATUS.OP_ANALYTICAL_MOD_CHANGED);
 			Analyzer.Table("GC Config").Set("changed_module", 0, 2);
 			Analyzer.Table("GC Config").Write();
-			m_writes();
 			string page = null;
 			DialogResult result = Ui.Run(wizard,
 				Ui.Click(wizard, "m_cancelButton"), Ui.Answer(m_messages, "No"), () => page = Ui.Page(wizard),
 				Ui.Click(wizard, "m_cancelButton"), Ui.Answer(m_messages, "Yes"));
 			Assert.Equal(new[] { "Do you want to Cancel?", "Do you want to Cancel?" }, m_messages);
 			Assert.Equal("CMWFirstPage", page);
-			Assert.Equal(0, Analyzer.Table("GC Config").Get("change_module_finish", 0));
-			Assert.Equal(0, Analyzer.Table("GC Config").Get("changed_module", 0));
+			Assert.Equal(new[] { "GC Config, row 0: change_module_finish = 0", "GC Config, row 0: changed_module = 0" }, m_writes().Where(line => line.StartsWith("GC Config")).Skip(1));
 		}
 
 		[Fact]
