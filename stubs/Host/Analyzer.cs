@@ -90,6 +90,7 @@ public static unsafe class Analyzer
 	public static void RestartTimeout(int nSeconds)
 	{
 		s_dtTimeout = nSeconds > 0 ? DateTime.Now.AddSeconds(nSeconds) : DateTime.MaxValue;
+		Console.WriteLine("Inactivity timeout restarted: {0} s", nSeconds);
 	}
 
 	public static bool IsTimedOut
