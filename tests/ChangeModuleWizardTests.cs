@@ -95,12 +95,14 @@ namespace XPCLR.Tests
 				() => seen.Add(Ui.Page(wizard)),
 				() => type("CERT-0002"), Ui.Click(wizard, "m_nextButton"),
 				() => seen.Add(Cell(energy, 2, 1) + " " + Cell(energy, 1, 1)),
+				// The unit column cannot take the cursor.
+				() => energy.CurrentCell = energy.Rows[1].Cells[0], () => seen.Add(energy.ActiveCol + "," + energy.ActiveRow),
 				Ui.Edit(energy, 2, 1, ""), Ui.Click(wizard, "m_nextButton"), Ui.Answer(m_messages),
 				Ui.Edit(energy, 2, 1, "55"), Ui.Click(wizard, "m_nextButton"), Ui.Answer(m_messages),
 				Ui.Edit(energy, 2, 1, "40"), Ui.Click(wizard, "m_nextButton"),
 				() => seen.Add(Ui.Page(wizard)), Ui.Click(wizard, "m_finishButton"));
 
-			Assert.Equal(new[] { "CERT-0001", "CMWCalibCertPage", "38.5 MJ/m3", "CMWThirdPage" }, seen);
+			Assert.Equal(new[] { "CERT-0001", "CMWCalibCertPage", "38.5 MJ/m3", "2,1", "CMWThirdPage" }, seen);
 			Assert.Equal(new[]
 			{
 				"Calibration certificate details can hold at most 32 characters",
