@@ -53,8 +53,6 @@ namespace AxFPUSpreadADO
 		public event _DSpreadEvents_KeyDownEventHandler KeyDownEvent;
 
 		private AxHost m_axOcxStateHolder;
-		private int m_nCol;
-		private int m_nRow;
 		private bool m_bSettingActiveCell;
 		private string m_strTextBeforeEdit;
 
@@ -112,29 +110,8 @@ namespace AxFPUSpreadADO
 		/// </summary>
 		public Color LockBackColor { get; set; }
 
-		public int Col
-		{
-			get
-			{
-				return m_nCol;
-			}
-			set
-			{
-				m_nCol = value;
-			}
-		}
-
-		public int Row
-		{
-			get
-			{
-				return m_nRow;
-			}
-			set
-			{
-				m_nRow = value;
-			}
-		}
+		public int Col { get; set; }
+		public int Row { get; set; }
 
 		public int ActiveCol
 		{
@@ -249,12 +226,12 @@ namespace AxFPUSpreadADO
 		{
 			get
 			{
-				object value = GetCell(m_nCol, m_nRow).Value;
+				object value = GetCell(Col, Row).Value;
 				return value == null ? "" : value.ToString();
 			}
 			set
 			{
-				GetCell(m_nCol, m_nRow).Value = value;
+				GetCell(Col, Row).Value = value;
 			}
 		}
 
@@ -266,16 +243,16 @@ namespace AxFPUSpreadADO
 		{
 			if (BlockMode)
 			{
-				for (int nRow = m_nRow; nRow <= Row2; nRow++)
-					for (int nCol = m_nCol; nCol <= Col2; nCol++)
+				for (int nRow = Row; nRow <= Row2; nRow++)
+					for (int nCol = Col; nCol <= Col2; nCol++)
 						yield return GetCell(nCol, nRow);
 			}
-			else if (m_nRow == -1)
-				yield return Columns[m_nCol - 1];
-			else if (m_nCol == -1)
-				yield return Rows[m_nRow - 1];
+			else if (Row == -1)
+				yield return Columns[Col - 1];
+			else if (Col == -1)
+				yield return Rows[Row - 1];
 			else
-				yield return GetCell(m_nCol, m_nRow);
+				yield return GetCell(Col, Row);
 		}
 
 		private void SetStyle(Action<DataGridViewCellStyle> fnSet)
@@ -306,7 +283,7 @@ namespace AxFPUSpreadADO
 		{
 			get
 			{
-				return GetCell(m_nCol, m_nRow).ReadOnly;
+				return GetCell(Col, Row).ReadOnly;
 			}
 			set
 			{
@@ -362,7 +339,7 @@ namespace AxFPUSpreadADO
 		{
 			set
 			{
-				Columns[m_nCol - 1].Visible = !value;
+				Columns[Col - 1].Visible = !value;
 			}
 		}
 

@@ -99,7 +99,9 @@ public static unsafe class Program
 		return new XPTABLEExt((nint)pTable);
 	}
 
-	// The help ids in IntArray are the host's, one for each step of the assistant.
+	/// <summary>
+	/// The help ids in IntArray, here and in the other assistants, are the host's, one for each step.
+	/// </summary>
 	public static AICalWizard CreateAICalWizard(int nAINum, CDialogEx* pDialog)
 	{
 		AICalWizard wizard = new AICalWizard();
