@@ -148,6 +148,18 @@ namespace XPCLR.Tests
 		}
 
 		/// <summary>
+		/// A key as the keyboard gives it: the key-down message to the form's focused control.
+		/// </summary>
+		public static Action TypeKey(Form form, Keys key)
+		{
+			return () =>
+			{
+				Message message = Message.Create(form.ActiveControl.Handle, 0x0100 /* WM_KEYDOWN */, (IntPtr)key, IntPtr.Zero);
+				typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form.ActiveControl, new object[] { message });
+			};
+		}
+
+		/// <summary>
 		/// Types the path into the open file dialog and presses Open.
 		/// </summary>
 		public static Action ChooseFile(string path)

@@ -1,7 +1,7 @@
 // Stand-in for the native host program that loads these dialogs: it does the host's part in starting
-// each assistant. It allocates the native objects the 003_part bridges point at, creates the
-// assistant with those bridges over the simulated analyzer, and shows it modally, owned by the
-// host's main window (a hidden form).
+// each assistant and the About box. It allocates the native objects the 003_part bridges point at,
+// creates the assistant with those bridges over the simulated analyzer, and shows it modally, owned
+// by the host's main window (a hidden form).
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -36,12 +36,6 @@ public static unsafe class Program
 			default:
 				Console.Error.WriteLine("Usage: XPCLR.exe ai [n] | ao [n] | cmw [status] | about");
 				return 2;
-		}
-		if (form is XpAboutForm && Type.GetType("Mono.Runtime") != null)
-		{
-			// The About box holds an ActiveX control, and Mono has no ActiveX to show it with.
-			Console.Error.WriteLine("The About box cannot be shown on Mono, which has no ActiveX.");
-			return 1;
 		}
 		form.ShowDialog(new CXPCMWParent(MainWindow.Handle));
 		return 0;
@@ -141,6 +135,18 @@ public static unsafe class Program
 	{
 		XpAboutForm form = new XpAboutForm();
 		form.VersionStr = typeof(Program).Assembly.GetName().Version.ToString();
+		if (Type.GetType("Mono.Runtime") != null)
+		{
+			// Mono has no ActiveX, and an ActiveX control throws when its window is made: the logo's
+			// place stays blank, as missing art does.
+			for (int nControl = form.Controls.Count - 1; nControl >= 0; nControl--)
+			{
+				if (form.Controls[nControl] is AxHost)
+				{
+					form.Controls.RemoveAt(nControl);
+				}
+			}
+		}
 		return form;
 	}
 }
