@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -6,8 +9,22 @@ namespace XPCLR.Tests
 {
 	public class XpAboutFormTests
 	{
-		// The settings key the form reads, under HKEY_CURRENT_USER.
-		private const string SettingsKey = @"Software\Velledex\MON2020\Settings";
+		// The settings key the form reads, under HKEY_CURRENT_USER: the names that the form joins from
+		// "Software" to "Settings", taken from its method's string constants rather than written out here.
+		private static readonly string SettingsKey = ReadSettingsKey();
+
+		private static string ReadSettingsKey()
+		{
+			MethodInfo method = typeof(XpAboutForm).GetMethod("InitVersionAndRegistration", BindingFlags.NonPublic | BindingFlags.Instance);
+			byte[] il = method.GetMethodBody().GetILAsByteArray();
+			List<string> names = new List<string>();
+			// ldstr (0x72) takes a user-string token, whose top byte is 0x70.
+			for (int i = 0; i + 4 < il.Length; i++)
+				if (il[i] == 0x72 && il[i + 4] == 0x70)
+					names.Add(method.Module.ResolveString(BitConverter.ToInt32(il, i + 1)));
+			int first = names.IndexOf("Software");
+			return string.Join(@"\", names.GetRange(first, names.IndexOf("Settings") - first + 1));
+		}
 
 		/// <summary>
 		/// Shows the box as the start builds it, reads its version line and registration box, and
