@@ -81,9 +81,29 @@ namespace XPCLR.Tests
 		}
 
 		[Fact]
+		public void ConcentrationsThatAreNotNumbersAreLeftOutOfTheTotalAndRefusedOnNext()
+		{
+			ChangeModuleWizard wizard = Start(XP_MODULE_VAL_START_STATUS.XP_MVA_COMP_MODULE_STARTED);
+			AxfpSpread grid = Ui.Find<AxfpSpread>(wizard, "m_Spread");
+			List<string> seen = new List<string>();
+			Ui.Run(wizard,
+				Ui.Click(wizard, "m_nextButton"),
+				Ui.Edit(grid, 2, 2, "five"), () => seen.Add(Cell(grid, 2, 1) + " " + Ui.Find<TextBox>(wizard, "m_edTotalConcentration").Text),
+				Ui.Click(wizard, "m_nextButton"), Ui.Answer(m_messages),
+				// A column the analyzer has no limits for is still parsed.
+				Ui.Edit(grid, 2, 2, "5"), () => Analyzer.Limits.Remove("cal_conc_uncertainty"),
+				Ui.Edit(grid, 3, 2, "x"), Ui.Click(wizard, "m_nextButton"), Ui.Answer(m_messages),
+				() => seen.Add(Ui.Page(wizard)), Ui.Click(wizard, "m_cancelButton"), Ui.Answer(m_messages, "Yes"));
+			Assert.Equal(new[] { "95 100.00000%", "CMWSecondPage" }, seen);
+			Assert.Equal(new[] { "Invalid value at Column:calibration_conc, Row:2\r\n", "Invalid value at Column:cal_conc_uncertainty, Row:2\r\n", "Do you want to Cancel?" }, m_messages);
+			Assert.DoesNotContain(m_writes(), line => line.StartsWith("Component Data"));
+		}
+
+		[Fact]
 		public void CertificateAndEnergyStepsCheckTheirValuesAndFinishWritesThem()
 		{
 			ChangeModuleWizard wizard = Start(XP_MODULE_VAL_START_STATUS.XP_MVA_COMP_MODULE_STARTED);
+			Dictionary<string, double[]> limits = Analyzer.Limits;
 			List<string> seen = new List<string>();
 			AxfpSpread energy = Ui.Find<AxfpSpread>(wizard, "m_SpreadSheet");
 			Action<string> type = text => Ui.Find<TextBox>(wizard, "m_ctlCalibCertDetails").Text = text;
@@ -99,16 +119,20 @@ namespace XPCLR.Tests
 				() => energy.CurrentCell = energy.Rows[1].Cells[0], () => seen.Add(energy.ActiveCol + "," + energy.ActiveRow),
 				Ui.Edit(energy, 2, 1, ""), Ui.Click(wizard, "m_nextButton"), Ui.Answer(m_messages),
 				Ui.Edit(energy, 2, 1, "55"), Ui.Click(wizard, "m_nextButton"), Ui.Answer(m_messages),
-				Ui.Edit(energy, 2, 1, "40"), Ui.Click(wizard, "m_nextButton"),
+				// A limit lookup that fails keeps the step too.
+				Ui.Edit(energy, 2, 1, "40"), () => Analyzer.Limits = null, Ui.Click(wizard, "m_nextButton"), Ui.Answer(m_messages),
+				() => seen.Add(Ui.Page(wizard)), () => Analyzer.Limits = limits, Ui.Click(wizard, "m_nextButton"),
 				() => seen.Add(Ui.Page(wizard)), Ui.Click(wizard, "m_finishButton"));
 
-			Assert.Equal(new[] { "CERT-0001", "CMWCalibCertPage", "38.5 MJ/m3", "2,1", "CMWThirdPage" }, seen);
+			Assert.Equal(new[] { "CERT-0001", "CMWCalibCertPage", "38.5 MJ/m3", "2,1", "CMWEditCVDataPage", "CMWThirdPage" }, seen);
 			Assert.Equal(new[]
 			{
 				"Calibration certificate details can hold at most 32 characters",
 				"Row: Cal Gas Energy Value Can't be empty\r\n",
 				"Row: Cal Gas Energy Value exceeding its upper limit. Limit is 50\r\n"
-			}, m_messages);
+			}, m_messages.Take(3));
+			// The failed lookup shows its own message alone.
+			Assert.Equal(4, m_messages.Count);
 			string[] writes = m_writes();
 			Assert.Contains("CDT_CV_1, row 0: cal_gas_cert_cv = 40", writes);
 			Assert.Contains("CDT_CV_1, row 0: cal_gas_cert_id = CERT-0002", writes);
@@ -137,10 +161,11 @@ namespace XPCLR.Tests
 			Analyzer.Table("GC Config").Set("changed_module", 0, 2);
 			Analyzer.Table("GC Config").Write();
 			string page = null;
+			// Closing from the title bar asks the same.
 			DialogResult result = Ui.Run(wizard,
-				Ui.Click(wizard, "m_cancelButton"), Ui.Answer(m_messages, "No"), () => page = Ui.Page(wizard),
-				Ui.Click(wizard, "m_cancelButton"), Ui.Answer(m_messages, "Yes"));
-			Assert.Equal(new[] { "Do you want to Cancel?", "Do you want to Cancel?" }, m_messages);
+				Ui.Click(wizard, "m_cancelButton"), Ui.Answer(m_messages, "No"), () => wizard.Close(), Ui.Answer(m_messages, "No"),
+				() => page = Ui.Page(wizard), Ui.Click(wizard, "m_cancelButton"), Ui.Answer(m_messages, "Yes"));
+			Assert.Equal(new[] { "Do you want to Cancel?", "Do you want to Cancel?", "Do you want to Cancel?" }, m_messages);
 			Assert.Equal("CMWFirstPage", page);
 			Assert.Equal(new[] { "GC Config, row 0: change_module_finish = 0", "GC Config, row 0: changed_module = 0" }, m_writes().Where(line => line.StartsWith("GC Config")).Skip(1));
 		}

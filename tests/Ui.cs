@@ -36,7 +36,18 @@ namespace XPCLR.Tests
 				// A timer of its own for the next step, so the script goes on while this step waits
 				// in a message box.
 				if (next > steps.Length)
+				{
+					// After a failure, a message box that closing the form opens is answered, so
+					// the form closes and the test fails rather than waits.
+					if (failure != null && form.Visible)
+					{
+						After(100, tick);
+						Form box = MessageBoxForm();
+						if (box != null)
+							box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Yes" || b.Text == "OK").PerformClick();
+					}
 					return;
+				}
 				After(100, tick);
 				if (next == steps.Length)
 				{

@@ -235,8 +235,7 @@ namespace XPCLR
 				}
 
 				
-				// Only the lower bound is checked here. The third page checks only the upper
-				// bound.
+				// Only the lower bound is checked here. The third page checks both bounds.
 				if (delta < AOCalWizard.AO_MA_MIN)
 				{
 					throw new Exception("Value out of range");
@@ -335,8 +334,11 @@ namespace XPCLR
 			catch (Exception E) 
 			{
 				// Any exception in the try, including one from the table calls, is shown on
-				// textBox1 and makes the method return null.
+				// textBox1 and makes the method return null, with the page out of its busy state.
 				errorProvider1.SetError(textBox1, E.Message);					
+				m_progressBar.Visible = false;
+				m_description.Visible = true;
+				cw.Cursor = Cursors.Default;
 				return null;
 			}			
 		}

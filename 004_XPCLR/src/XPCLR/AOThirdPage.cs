@@ -223,8 +223,8 @@ namespace XPCLR
 					delta = cw.ConvertEngineeringUnitTomA(fval);
 				}
 
-				// Only AO_MA_MAX is checked, so any value at or below it passes.
-				if (delta > AOCalWizard.AO_MA_MAX)
+				// Both bounds are inclusive: a value from AO_MA_MIN to AO_MA_MAX passes.
+				if (delta < AOCalWizard.AO_MA_MIN || delta > AOCalWizard.AO_MA_MAX)
 				{
 					throw new Exception("Value out of range");
 				}

@@ -583,14 +583,15 @@ namespace XPCLR
             }
             catch (Exception e)
             {
-                // An exception gets its own box. Lines collected before it still follow if a check
-                // had already failed.
+                // An exception gets its own box and keeps the user on the page. Lines collected
+                // before it still follow if a check had already failed.
                 ex = e;
                 MessageBox.Show(this, ex.Message, "MON2020");
+                l_bValidateStatus = false;
             }
 
             /* Dispplay possible error messages before return.*/
-            if (false == l_bValidateStatus)
+            if (0 < l_strPrintMessage.Length)
             {
                 MessageBox.Show(this, l_strPrintMessage, "MON2020");
             }

@@ -661,6 +661,7 @@ namespace XPCLR
 			float fCalibConc;
 			int nMethaneRow;
 			float fleoc;
+			double dCellValue;
 			string strValue = null;
 			
 			fleoc = 0f;
@@ -671,24 +672,25 @@ namespace XPCLR
 				m_Spread.Col = 1;
 				m_Spread.Row = RowNum;
 				// The match is exact and case-sensitive. If several rows read "Methane", only the
-				// last one is rewritten, and none of them adds to the balance.
+				// last one is rewritten, and none of them adds to the balance. A cell that is empty
+				// or not a number adds nothing; validation reports it on Next.
 				if (m_Spread.Text == "Methane")
 				{
 					nMethaneRow = RowNum;
 					m_Spread.Col = 2;
 					m_Spread.Row = RowNum;
-					if (m_Spread.Text.Length > 0)
+					if (double.TryParse(m_Spread.Text, out dCellValue))
 					{
-						fCalibConc = (float) Convert.ToDouble(m_Spread.Text);
+						fCalibConc = (float) dCellValue;
 					}
 				}
 				else
 				{
 					m_Spread.Col = 2;
 					m_Spread.Row = RowNum;
-					if (m_Spread.Text.Length > 0)
+					if (double.TryParse(m_Spread.Text, out dCellValue))
 					{
-						fleoc = fleoc + (float) Convert.ToDouble(m_Spread.Text);
+						fleoc = fleoc + (float) dCellValue;
 					}
 				}
 			}
@@ -707,6 +709,7 @@ namespace XPCLR
 				if ((fCalibConc != fLEL))
 				{
 					m_Spread.FontBold = true;
+					m_Spread.Refresh();
 					System.Threading.Thread.Sleep(300);
 					m_Spread.FontBold = false;
 				}
@@ -738,50 +741,47 @@ namespace XPCLR
 				maxValue = -1;
 				minValue = -1;
 				rcmWizard.m_ptrChangeModuleExt.GetCDTColumnMinMaxValue(strColName, ref minValue, ref maxValue);
-				// When either limit comes back as -1, no limits apply. The column is then not
-				// checked and the method returns true.
-				if (minValue != -1 && maxValue != -1)
+				// When either limit comes back as -1, no limits apply. The values are then still
+				// parsed, but not checked against limits.
+				try
 				{
-					try
+					for (nRowCounter = 1; nRowCounter <= maxRow; nRowCounter++)
 					{
-						for (nRowCounter = 1; nRowCounter <= maxRow; nRowCounter++)
+						m_Spread.Col = nSpreadCol;
+						m_Spread.Row = nRowCounter;
+						strMsg = null;
+						// The text is parsed with the current culture's number format. An
+						// empty cell fails the parse and counts as invalid.
+						if (!double.TryParse(m_Spread.Text, out dataValue))
 						{
-							m_Spread.Col = nSpreadCol;
-							m_Spread.Row = nRowCounter;
-							strMsg = null;
-							// The text is parsed with the current culture's number format. An
-							// empty cell fails the parse and counts as invalid.
-							if (!double.TryParse(m_Spread.Text, out dataValue))
+							strMsg = string.Format("Invalid value at Column:{0}, Row:{1}\r\n", strColName, nRowCounter.ToString());
+							strErrorMsg = strErrorMsg + strMsg;
+							bValue = false;
+						}
+						else if (minValue != -1 && maxValue != -1)
+						{
+							// Both limits are inclusive. A value equal to the max or the min
+							// passes.
+							if (!(maxValue >= dataValue))
 							{
-								strMsg = string.Format("Invalid value at Column:{0}, Row:{1}\r\n", strColName, nRowCounter.ToString());
+								strMsg = "";
+								strMsg = string.Format("Column:{0}, Row:{1} exceeding its upper limit. Limit is {2}\r\n", strColName, nRowCounter.ToString(), maxValue.ToString());
 								strErrorMsg = strErrorMsg + strMsg;
 								bValue = false;
 							}
-							else
+							if (!(minValue <= dataValue))
 							{
-								// Both limits are inclusive. A value equal to the max or the min
-								// passes.
-								if (!(maxValue >= dataValue))
-								{
-									strMsg = "";
-									strMsg = string.Format("Column:{0}, Row:{1} exceeding its upper limit. Limit is {2}\r\n", strColName, nRowCounter.ToString(), maxValue.ToString());
-									strErrorMsg = strErrorMsg + strMsg;
-									bValue = false;
-								}
-								if (!(minValue <= dataValue))
-								{
-									strMsg = "";
-									strMsg = string.Format("Column:{0}, Row:{1} value lower than its limit. Limit is {2}\r\n", strColName, nRowCounter.ToString(), minValue.ToString());
-									strErrorMsg = strErrorMsg + strMsg;
-									bValue = false;
-								}
+								strMsg = "";
+								strMsg = string.Format("Column:{0}, Row:{1} value lower than its limit. Limit is {2}\r\n", strColName, nRowCounter.ToString(), minValue.ToString());
+								strErrorMsg = strErrorMsg + strMsg;
+								bValue = false;
 							}
 						}
 					}
-					catch (Exception err)
-					{
-						MessageBox.Show(this, err.Message, "MON2020");
-					}
+				}
+				catch (Exception err)
+				{
+					MessageBox.Show(this, err.Message, "MON2020");
 				}
 			}
 			
@@ -812,6 +812,7 @@ namespace XPCLR
 		{
 			int RowNum;
 			double dConc;
+			double dCellValue;
 			
 			double dTotal;
 			bool bUnit_ppm_IsSelected;
@@ -839,11 +840,12 @@ namespace XPCLR
 					
 					m_Spread.Col = 2;
 					m_Spread.Row = RowNum;
-					if (m_Spread.Text.Length > 0)
+					// A cell that is empty or not a number adds nothing.
+					if (double.TryParse(m_Spread.Text, out dCellValue))
 					{
 						// Each value is rounded to 5 places before summing, to match the "0.00000"
 						// display. For example, 1.234567 adds as 1.23457.
-						dConc = (double) System.Math.Round(Convert.ToDouble(m_Spread.Text), 5);
+						dConc = (double) System.Math.Round(dCellValue, 5);
 						dTotal = dTotal + dConc;
 					}
 				}

@@ -371,8 +371,9 @@ namespace XPCLR
                 else
                 {
                     // If the technician declines cancelling, CloseChangeModuleWizard does not call
-                    // Close, but this close still continues because e.Cancel is never set.
+                    // Close, and this close is cancelled too.
                     CloseChangeModuleWizard(CMW_FINISH_STATUS.CMW_CM_CANCEL, false);
+                    e.Cancel = (false == m_bFinishWizard);
                 }
             }
         }
