@@ -1,4 +1,4 @@
-// Stand-ins for the native host program's objects that 003_part reaches through pointers: the MFC
+// Stand-ins for the native host program's objects that the bridges reach through pointers: the MFC
 // window and dialogs, laid out for the offsets XPHelpExt uses, and the table handle XPTABLEExt holds.
 using System.Runtime.InteropServices;
 

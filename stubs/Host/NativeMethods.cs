@@ -1,4 +1,4 @@
-// Stand-in for the native host program's exports that 003_part calls; the tables they reach are the
+// Stand-in for the native host program's exports that the bridges call; the tables they reach are the
 // simulated analyzer's.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the native host program that loads these dialogs: it does the host's part in starting
-// each assistant and the About box. It allocates the native objects the 003_part bridges point at,
+// each assistant and the About box. It allocates the native objects the bridges point at,
 // creates the assistant with those bridges over the simulated analyzer, and shows it modally, owned
 // by the host's main window (a hidden form).
 using System;
