@@ -34,7 +34,7 @@ namespace XPCLR.Tests
 				see, Ui.Click(wizard, "m_nextButton"),
 				see, Ui.Click(wizard, "m_finishButton"));
 			// Each step also sets the host dialog's help id.
-			Assert.Equal(new[] { "AIFirstPage 21001", "AISecondPage 21002", "AIThird_Page 21003", "AIFourthPage 21004" }, pages);
+			Assert.Equal(new[] { "AIFirstPage 21001", "AISecondPage 21002", "AIThirdPage 21003", "AIFourthPage 21004" }, pages);
 			Assert.Equal(DialogResult.OK, result);
 			Assert.Equal(new[] { "Analog Input Config, row 1: do_cal = 3", "Analog Input Config, row 1: do_cal = 0" }, m_writes());
 		}

@@ -27,7 +27,7 @@ namespace XPCLR
 			// Pages are added in step order, which each page's "Step n of 4" subtitle assumes.
 			Controls.Add (new AIFirstPage());
 			Controls.Add (new AISecondPage());
-			Controls.Add (new AIThird_Page());
+			Controls.Add (new AIThirdPage());
 			Controls.Add (new AIFourthPage());
 
 			//

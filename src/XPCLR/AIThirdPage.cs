@@ -4,7 +4,7 @@ using SMS.Windows.Forms;
 
 namespace XPCLR
 {
-	public class AIThird_Page : WizardPage
+	public class AIThirdPage : WizardPage
 	{
 		private System.ComponentModel.Container components = null;
 		protected Label m_subtitleLabel;
@@ -13,7 +13,7 @@ namespace XPCLR
 		private Label label2;
 		private ProgressBar m_progressBar;
 
-		public AIThird_Page()
+		public AIThirdPage()
 		{
 			// This call is required by the Windows Form Designer.
 			InitializeComponent();
@@ -96,7 +96,7 @@ namespace XPCLR
 			m_progressBar.TabIndex = 15;
 			m_progressBar.Visible = false;
 			// 
-			// AIThird_Page
+			// AIThirdPage
 			// 
 			AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			AutoScaleMode = AutoScaleMode.Font;
@@ -105,7 +105,7 @@ namespace XPCLR
 			Controls.Add(m_subtitleLabel);
 			Controls.Add(m_titleLabel);
 			Controls.Add(m_headerPanel);
-			Name = "AIThird_Page";
+			Name = "AIThirdPage";
 			Size = new System.Drawing.Size(470, 275);
 			ResumeLayout(false);
 		}
