@@ -23,7 +23,7 @@ public class CXPCalibrationWizard : IDisposable
         Dispose(true);
         GC.SuppressFinalize(this);
     }
-    virtual protected void Dispose(bool A_0)
+    virtual protected void Dispose(bool disposing)
     {
     }
 }

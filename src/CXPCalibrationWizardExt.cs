@@ -18,11 +18,11 @@ public class CXPCalibrationWizardExt : CXPCalibrationWizard
 	}
 
 	[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-	protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+	protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 	{
 		// Disposing path releases managed resources first; the finally ensures base.Dispose(true)
 		// runs even if that release throws.
-		if (A_0)
+		if (disposing)
 		{
 			try
 			{

@@ -372,7 +372,7 @@ namespace XPCLR
             richTextBox1.Text = strText;
         }
 
-        private void linkLabel1_LinkClicked(object __unnamed000, LinkLabelLinkClickedEventArgs e)
+        private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             string target = null;
 
@@ -390,7 +390,7 @@ namespace XPCLR
             }
         }
 
-        private void linkLabelUsaUrl_LinkClicked(object __unnamed000, LinkLabelLinkClickedEventArgs e)
+        private void linkLabelUsaUrl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             string target = null;
 
@@ -408,7 +408,7 @@ namespace XPCLR
             }
         }
 
-        private void linkLabelWWUrl_LinkClicked(object __unnamed000, LinkLabelLinkClickedEventArgs e)
+        private void linkLabelWWUrl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             string target = null;
 
@@ -436,7 +436,7 @@ namespace XPCLR
             Close();
         }
 
-        private void XpAboutForm_KeyDown(object __unnamed000, System.Windows.Forms.KeyEventArgs e)
+        private void XpAboutForm_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
             // KeyPreview gives the form the key events before its focused control.
             if (e.KeyCode == System.Windows.Forms.Keys.Escape)
