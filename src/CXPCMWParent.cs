@@ -14,8 +14,7 @@ public class CXPCMWParent : System.Windows.Forms.IWin32Window
 	{
 		get
 		{
-			nint result = m_hwnd;
-			return result;
+			return m_hwnd;
 		}
 	}
 }

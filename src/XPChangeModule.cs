@@ -53,9 +53,7 @@ public class XPChangeModule
     }
     virtual public String GetDefaultFileLocation()
     {
-        String strTemp = null;
-        strTemp = null;
-        return strTemp;
+        return null;
     }
     virtual public void UpdateCDTTbl(Collection<ComponentDataTbl> objCollection)
     {

@@ -18,8 +18,7 @@ public class XPHelp
     {
         get
         {
-            int retArg = m_pageIndex + 1;
-            return retArg;
+            return m_pageIndex + 1;
         }
 
         set
@@ -38,8 +37,7 @@ public class XPHelp
     {
         get
         {
-            int [] retArg = m_intArray;
-            return retArg;
+            return m_intArray;
         }
 
         set

@@ -49,8 +49,7 @@ public class XPTABLE2
 
     public virtual bool IsValidColumn( string strCol)
     {
-        bool retArg = true;
-        return retArg;
+        return true;
     }
 
     /// <summary>
@@ -59,19 +58,16 @@ public class XPTABLE2
     /// </summary>
     public virtual int GetStoredRows()
     {
-        int retArg = 0;
-        return retArg;
+        return 0;
     }
 
     public virtual bool ReadTableData()
     {
-        bool retArg = true;
-        return retArg;
+        return true;
     }
 
     public virtual bool WriteTableData()
     {
-        bool retArg = true;
-        return retArg;
+        return true;
     }
 }

@@ -95,8 +95,7 @@ namespace XPCLR
 		{
 			get
 			{
-				XPHelp retArg = m_hxpHelp;
-				return retArg;
+				return m_hxpHelp;
 			}
 
 			set
@@ -109,8 +108,7 @@ namespace XPCLR
 		{
 			get
 			{
-				XPTABLE2 retArg = m_hAIConfigTable;
-				return retArg;
+				return m_hAIConfigTable;
 			}
 
 			set
@@ -126,8 +124,7 @@ namespace XPCLR
 
 		public int GetAINum()
 		{
-			int retArg = m_nAINum;
-			return retArg;
+			return m_nAINum;
 		}
 
 		/// <summary>
@@ -166,8 +163,7 @@ namespace XPCLR
 				MessageBox.Show( strErrMsg);
 			}
 
-			bool retArg = bRetVal;
-			return retArg;
+			return bRetVal;
 		}
 
 		public void EnableCancelButton(bool bEnable)
@@ -183,8 +179,7 @@ namespace XPCLR
 			retArg += GetAINum();
 			retArg += " Calibration";
 
-			string retArg2 = retArg;
-			return retArg2;
+			return retArg;
 		}
 
 		/// <summary>
@@ -203,8 +198,7 @@ namespace XPCLR
 				}
 			}
 
-			bool retArg2 = retArg;
-			return retArg2;
+			return retArg;
 		}
 
 		//

@@ -117,15 +117,13 @@ namespace XPCLR
 /// </summary>
 protected override string OnWizardNext()
 {
-    string retArg = null;
-
     AICalWizard m_ptrAICalWizard = null;
     m_ptrAICalWizard = (AICalWizard)Wizard;
 
     // Validate the values  
     if( m_ptrAICalWizard.PreValidateWizardPage() == false )
     {
-        return retArg;
+        return null;
     }
 
     // Write Config Entry (full scale command)
@@ -145,9 +143,7 @@ protected override string OnWizardNext()
 	m_ptrAICalWizard.Cursor = System.Windows.Forms.Cursors.Default;
     m_progressBar.Visible = false;
 
-    retArg = "";
-
-    return retArg;
+    return "";
 }
 
 /// <summary>

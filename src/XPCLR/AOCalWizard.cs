@@ -83,30 +83,22 @@ namespace XPCLR
 		{
 			System.ComponentModel.ComponentResourceManager componentResourceManager = new System.ComponentModel.ComponentResourceManager(typeof(AOCalWizard));
 			base.SuspendLayout();
-			System.Drawing.SizeF autoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
-			base.AutoScaleDimensions = autoScaleDimensions;
+			base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
 			base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			System.Drawing.Size clientSize = new System.Drawing.Size(566, 398);
-			base.ClientSize = clientSize;
+			base.ClientSize = new System.Drawing.Size(566, 398);
 			base.Icon = (System.Drawing.Icon)componentResourceManager.GetObject("$this.Icon");
 			base.Name = "AOCalWizard";
 			base.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Analog Output Calibration Assistant";
 			this.Load += new System.EventHandler(this.AOCalWizard_Load);
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.AOCalWizard_FormClosing);
-			System.Drawing.Point location = new System.Drawing.Point(188, 246);
-			this.m_backButton.Location = location;
-			System.Drawing.Point location2 = new System.Drawing.Point(263, 246);
-			this.m_nextButton.Location = location2;
+			this.m_backButton.Location = new System.Drawing.Point(188, 246);
+			this.m_nextButton.Location = new System.Drawing.Point(263, 246);
 			this.m_cancelButton.Click += new System.EventHandler(this.m_cancelButton_Click);
-			System.Drawing.Point location3 = new System.Drawing.Point(348, 246);
-			this.m_cancelButton.Location = location3;
-			System.Drawing.Point location4 = new System.Drawing.Point(263, 246);
-			this.m_finishButton.Location = location4;
-			System.Drawing.Point location5 = new System.Drawing.Point(4, 232);
-			this.m_separator.Location = location5;
-			System.Drawing.Size size = new System.Drawing.Size(443, 281);
-			base.ClientSize = size;
+			this.m_cancelButton.Location = new System.Drawing.Point(348, 246);
+			this.m_finishButton.Location = new System.Drawing.Point(263, 246);
+			this.m_separator.Location = new System.Drawing.Point(4, 232);
+			base.ClientSize = new System.Drawing.Size(443, 281);
 			base.ResumeLayout(false);
 		}
 
@@ -157,8 +149,7 @@ namespace XPCLR
 		{
 			get
 			{
-				XPHelp result = this.m_hxpHelp;
-				return result;
+				return this.m_hxpHelp;
 			}
 			set
 			{
@@ -170,8 +161,7 @@ namespace XPCLR
 		{
 			get
 			{
-				float result = this.m_fNewZeroAdj;
-				return result;
+				return this.m_fNewZeroAdj;
 			}
 			set
 			{
@@ -183,8 +173,7 @@ namespace XPCLR
 		{
 			get
 			{
-				float result = this.m_fNewFullAdj;
-				return result;
+				return this.m_fNewFullAdj;
 			}
 			set
 			{
@@ -196,8 +185,7 @@ namespace XPCLR
 		{
 			get
 			{
-				float result = this.m_fZeroAdj;
-				return result;
+				return this.m_fZeroAdj;
 			}
 			set
 			{
@@ -209,8 +197,7 @@ namespace XPCLR
 		{
 			get
 			{
-				float result = this.m_fFullAdj;
-				return result;
+				return this.m_fFullAdj;
 			}
 			set
 			{
@@ -222,8 +209,7 @@ namespace XPCLR
 		{
 			get
 			{
-				XPTABLE2 result = this.m_hAOConfigTable;
-				return result;
+				return this.m_hAOConfigTable;
 			}
 			set
 			{
@@ -235,8 +221,7 @@ namespace XPCLR
 		{
 			get
 			{
-				XPTABLE2 result = this.m_hAOStatusTable;
-				return result;
+				return this.m_hAOStatusTable;
 			}
 			set
 			{
@@ -251,16 +236,14 @@ namespace XPCLR
 			// For AONum 2 this gives "Analog Output 2 Calibration".
 			text += this.AONum;
 			text += " Calibration";
-			string result = text;
-			return result;
+			return text;
 		}
 
 		public int AONum
 		{
 			get
 			{
-				int result = this.m_nAONum;
-				return result;
+				return this.m_nAONum;
 			}
 			set
 			{
@@ -288,8 +271,7 @@ namespace XPCLR
 				MessageBox.Show(this, "GC is locked - Changes are not allowed", "MON2020");
 				flag = false;
 			}
-			bool result = flag;
-			return result;
+			return flag;
 		}
 
 		public void ReadAOColumns()

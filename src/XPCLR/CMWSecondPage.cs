@@ -303,8 +303,7 @@ namespace XPCLR
 			//'''' turn OFF timer
 			pageTimer.Enabled = false;
 			
-			bool functionReturnValue = true;
-			return functionReturnValue;
+			return true;
 		}
 		
 		protected override bool OnSetActive()
@@ -390,8 +389,7 @@ namespace XPCLR
 			// The device is polled once a second for finish or timeout.
 			pageTimer.Interval = 1000;
 			
-			bool functionReturnValue = true;
-			return functionReturnValue;
+			return true;
 		}
 		
 		protected void InitSpreadSheet()

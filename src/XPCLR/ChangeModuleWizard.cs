@@ -142,8 +142,7 @@ namespace XPCLR
 
         public CHANGE_MODULE GetChangeModule()
         {
-            CHANGE_MODULE enmChangeModule = m_enmChangeModule;
-            return enmChangeModule;
+            return m_enmChangeModule;
         }  // GetChangeModule
 
 
@@ -151,8 +150,7 @@ namespace XPCLR
         {
             get
             {
-                XPTABLE2 hGCConfigTable = m_hGCConfigTable;
-                return hGCConfigTable;
+                return m_hGCConfigTable;
             }
             set
             {
@@ -165,8 +163,7 @@ namespace XPCLR
         {
             get
             {
-                XPChangeModule ptrChangeModuleExt = m_ptrChangeModuleExt;
-                return ptrChangeModuleExt;
+                return m_ptrChangeModuleExt;
             }
             set
             {
@@ -179,8 +176,7 @@ namespace XPCLR
         {
             get
             {
-                XPHelp hxpHelp = m_hxpHelp;
-                return hxpHelp;
+                return m_hxpHelp;
             }
             set
             {

@@ -316,9 +316,7 @@ namespace XPCLR
         {
             get
             {
-                string result = m_strVersion;
-
-                return result;
+                return m_strVersion;
             }
             set
             {
