@@ -68,11 +68,7 @@ namespace XPCLR
 		{
 			if (this.components != null)
 			{
-			IDisposable disposable;
-			if ((disposable = this.components) != null)
-			{
-			disposable.Dispose();
-			}
+				this.components.Dispose();
 			}
 		}
 
@@ -108,16 +104,7 @@ namespace XPCLR
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool GetmAMode()
 		{
-			int isMode;
-			if (this.m_mode == 1)
-			{
-				isMode = 1;
-			}
-			else
-			{
-				isMode = 0;
-			}
-			return isMode != 0;
+			return this.m_mode == 1;
 		}
 
 		public void SetmAMode()
@@ -128,16 +115,7 @@ namespace XPCLR
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool GetEUMode()
 		{
-			int isMode;
-			if (this.m_mode == 2)
-			{
-				isMode = 1;
-			}
-			else
-			{
-				isMode = 0;
-			}
-			return isMode != 0;
+			return this.m_mode == 2;
 		}
 
 		public void SetEUMode()
@@ -231,8 +209,7 @@ namespace XPCLR
 
 		public string GetAOTitle()
 		{
-			string text = null;
-			text = "Analog Output ";
+			string text = "Analog Output ";
 			// For AONum 2 this gives "Analog Output 2 Calibration".
 			text += this.AONum;
 			text += " Calibration";
@@ -349,7 +326,6 @@ namespace XPCLR
 		public string GetUnitString()
 		{
 			string result = null;
-			result = null;
 			if (this.GetmAMode())
 			{
 				result = "mA";

@@ -48,11 +48,7 @@ namespace XPCLR
 		{
 			if (this.components != null)
 			{
-			IDisposable disposable;
-			if ((disposable = this.components) != null)
-			{
-			disposable.Dispose();
-			}
+				this.components.Dispose();
 			}
 		}
 

@@ -38,8 +38,6 @@ namespace XPCLR
         /// </summary>
         public XpAboutForm()
         {
-            string strUrl = null;
-            string StrWorldWideUrl = null;
             bool initialized = false;
 
             //
@@ -49,11 +47,9 @@ namespace XPCLR
             {
                 InitializeComponent();
 
-                strUrl = linkLabelUsaUrl.Text;
-                linkLabelUsaUrl.Links[0].LinkData = strUrl;
+                linkLabelUsaUrl.Links[0].LinkData = linkLabelUsaUrl.Text;
 
-                StrWorldWideUrl = linkLabelWWUrl.Text;
-                linkLabelWWUrl.Links[0].LinkData = StrWorldWideUrl;
+                linkLabelWWUrl.Links[0].LinkData = linkLabelWWUrl.Text;
 
                 // Set last, so the finally block disposes the form whenever any step above fails.
                 initialized = true;
@@ -71,11 +67,7 @@ namespace XPCLR
         {
             if (null != components)
             {
-                IDisposable tempVar = components;
-                if (tempVar != null)
-                {
-                    tempVar.Dispose();
-                }
+                components.Dispose();
             }
         }
 
@@ -333,14 +325,6 @@ namespace XPCLR
         {
             string ROOT_KEY, HKEY_CURRENT_USER, REG_StringS, REG_COMPANY_KEY, REG_PROG_DE_KEY, REG_SETTINGS_KEY, RegName, RegCompany;
             string strText = null;
-            REG_SETTINGS_KEY = null;
-            REG_PROG_DE_KEY = null;
-            REG_COMPANY_KEY = null;
-            REG_StringS = null;
-            RegName = null;
-            RegCompany = null;
-            HKEY_CURRENT_USER = null;
-            ROOT_KEY = null;
 
             labelVersion.Text = labelVersion.Text + m_strVersion;
 
@@ -351,7 +335,6 @@ namespace XPCLR
             REG_PROG_DE_KEY = "MON2020";
             REG_SETTINGS_KEY = "Settings";
 
-            ROOT_KEY = null;
             // Registry.GetValue takes a full path whose first segment names the hive, so the
             // result reads HKEY_CURRENT_USER\Software\Velledex\MON2020\Settings.
             ROOT_KEY = HKEY_CURRENT_USER + @"\" + REG_StringS;
