@@ -193,7 +193,6 @@ namespace XPCLR
 		protected override string OnWizardNext()
 		{
 			
-			bool bResult = true;
 			ChangeModuleWizard objWizard = null;
 
 			objWizard = (ChangeModuleWizard)Wizard;
@@ -215,7 +214,7 @@ namespace XPCLR
 				
 			// A CPU board change or cold boot needs a configuration file to restore, so Next is
 			// refused while the path label is empty, even if the Next button state was bypassed.
-			if(m_chkCPUBoard.Checked == bResult &&
+			if(m_chkCPUBoard.Checked == true &&
 				m_lblConfigFilePath.Text.Length == 0)
 			{
 				MessageBox.Show(this, "Please select configuration file to restore", 
@@ -225,7 +224,7 @@ namespace XPCLR
 
 			// Both boxes checked maps to a single combined mode; this test must come before the
 			// single-box branches or the combined case would be lost.
-			if(m_chkAnalyticalModule.Checked == bResult && m_chkCPUBoard.Checked == bResult)
+			if(m_chkAnalyticalModule.Checked == true && m_chkCPUBoard.Checked == true)
 			{
 				objWizard.SetChangeModule(CHANGE_MODULE.RESTORE_CONFIG_ANALYTICAL_MODULE);
 
@@ -236,11 +235,11 @@ namespace XPCLR
 				objWizard.m_strConfigPath = m_lblConfigFilePath.Text;
 				objWizard.m_bIsConfigurationRestored = false;
 			}
-            else if (m_chkAnalyticalModule.Checked == bResult)
+            else if (m_chkAnalyticalModule.Checked == true)
             {
                 objWizard.SetChangeModule(CHANGE_MODULE.ANALYTICAL_MODULE_CHANGED);
             }
-			else if(m_chkCPUBoard.Checked == bResult)
+			else if(m_chkCPUBoard.Checked == true)
 			{
 				objWizard.SetChangeModule(CHANGE_MODULE.RESTORE_CONFIG_OPERATOR_PANEL);
 				objWizard.m_strConfigFileName = objBrowseDlg.SafeFileName;
@@ -385,9 +384,7 @@ namespace XPCLR
 
 		private void OnClickCPUBoardChkbox(object sender, System.EventArgs e)
 		{
-			bool bVal = true;
-
-			if(m_chkCPUBoard.Checked == bVal)
+			if(m_chkCPUBoard.Checked == true)
 			{
 				m_btnConfigFile.Enabled = true;
 			}
@@ -435,8 +432,6 @@ namespace XPCLR
 		/// </summary>
 		private void EnableDisableNextButton()
 		{
-			bool bVal = true;
-
 			ChangeModuleWizard objWizard = null;
 			objWizard = (ChangeModuleWizard)Wizard;
 
@@ -448,7 +443,7 @@ namespace XPCLR
 				{
                     objWizard.SetWizardButtons(SMS.Windows.Forms.WizardButton.Help);
 				}
-				else if(m_chkCPUBoard.Checked == bVal)
+				else if(m_chkCPUBoard.Checked == true)
 				{
 					if(m_lblConfigFilePath.Text.Length == 0)
 					{

@@ -193,8 +193,7 @@ namespace XPCLR
 			rcmWizard = (ChangeModuleWizard) Wizard;
 			if (!rcmWizard.PreValidateWizardPage())
 			{
-				strReturnPageID = null;
-				return strReturnPageID;
+				return null;
 			}
 			
 			// && skips the uncertainty check when concentrations fail, so at most one column's
@@ -226,8 +225,7 @@ namespace XPCLR
 								{
 									bRetorationSuccess = false;
 									MessageBox.Show(this, "Configuration restore failed. Please select valid configuration file in first page of assistant and try again", "MON2020", MessageBoxButtons.OK);
-									strReturnPageID = null;
-									return strReturnPageID;
+									return null;
 								}
 							}
 						}
@@ -249,11 +247,10 @@ namespace XPCLR
 				}
 				else
 				{
-					strReturnPageID = null;
-					return strReturnPageID;
+					return null;
 				}
 				
-				//'''' turn OFF timer
+				// turn OFF timer
 				pageTimer.Enabled = false;
 				
 				// An empty string lets the wizard move on. Every null return keeps this page
@@ -271,17 +268,15 @@ namespace XPCLR
 		protected override string OnWizardBack()
 		{
 			ChangeModuleWizard rcmWizard = null;
-			string strReturnPageID;
 			
 			rcmWizard = (ChangeModuleWizard) Wizard;
 			if (!rcmWizard.PreValidateWizardPage())
 			{
-				strReturnPageID = null;
-				return strReturnPageID;
+				return null;
 			}
 			rcmWizard.SetWizardButtons(WizardButton.Next);
 			
-			//'''' turn OFF timer
+			// turn OFF timer
 			pageTimer.Enabled = false;
 			
 			if (System.IO.Directory.Exists(rcmWizard.m_strTempFoldPath) == true)
@@ -294,13 +289,12 @@ namespace XPCLR
 				rcmWizard.m_ptrChangeModuleExt.ResetTimeoutDBPoint();
 			}
 			
-			strReturnPageID = "";
-			return strReturnPageID;
+			return "";
 		}
 		
 		protected override bool OnKillActive()
 		{
-			//'''' turn OFF timer
+			// turn OFF timer
 			pageTimer.Enabled = false;
 			
 			return true;
@@ -308,7 +302,6 @@ namespace XPCLR
 		
 		protected override bool OnSetActive()
 		{
-			bool bValue = true;
 			ChangeModuleWizard rcmWizard = null;
 			
 			rcmWizard = (ChangeModuleWizard) Wizard;
@@ -367,9 +360,8 @@ namespace XPCLR
 				rcmWizard.m_ptrChangeModuleExt.GetXYCoordinatesForSpread(ref nXCoOrdinates, ref nyCoOrdinates);
 				Point spreadPoint = new Point(nXCoOrdinates, nyCoOrdinates);
 				m_Spread.Location = spreadPoint;
-				// bValue is always true, so the checkbox simply mirrors
-				// m_bIsAutoCalcMethaneEnabled.
-				if (bValue == rcmWizard.m_bIsAutoCalcMethaneEnabled)
+				// The checkbox mirrors m_bIsAutoCalcMethaneEnabled.
+				if (true == rcmWizard.m_bIsAutoCalcMethaneEnabled)
 				{
 					m_chkMethaneConc.Checked = true;
 				}
@@ -384,7 +376,7 @@ namespace XPCLR
 			
 			rcmWizard.XpHelp.PageNumber = 2;
 			
-			//''' Turn ON timer
+			// Turn ON timer
 			pageTimer.Enabled = true;
 			// The device is polled once a second for finish or timeout.
 			pageTimer.Interval = 1000;
@@ -496,20 +488,18 @@ namespace XPCLR
 				{
 					try
 					{
-						strValue = "";
-						cdTblPtr = new ComponentDataTbl();
 						cdTblPtr = cdTblCollEnum.Current;
 						
 						// MaxRows grows by one per component, keeping the grid row equal to
 						// nRowCount.
 						m_Spread.MaxRows = (m_Spread.MaxRows + 1);
 						m_Spread.InsertRows(m_Spread.MaxRows, 1);
-						//''' Column 1: Component name
+						// Column 1: Component name
 						m_Spread.Col = 1;
 						m_Spread.Row = nRowCount;
 						m_Spread.Text = cdTblPtr.strComponentName;
 						
-						//''' Column 2: Calib Concentration
+						// Column 2: Calib Concentration
 						m_Spread.Col = 2;
 						m_Spread.Row = nRowCount;
 						// "g7" shows up to about float precision. The uncertainty is shown with
@@ -517,13 +507,13 @@ namespace XPCLR
 						strValue = string.Format("{0:g7}", cdTblPtr.fCalibConc);
 						m_Spread.Text = strValue;
 						
-						//''' Column 3: Cal Conc Uncertainty
+						// Column 3: Cal Conc Uncertainty
 						m_Spread.Col = 3;
 						m_Spread.Row = nRowCount;
 						strValue = string.Format("{0:f2}", cdTblPtr.fCalibConcUncertainty);
 						m_Spread.Text = strValue;
 						
-						//''' Column 4: COmponnet Unit
+						// Column 4: Component Unit
 						m_Spread.Col = 4;
 						m_Spread.Row = nRowCount;
 						m_Spread.Text = cdTblPtr.strCalibConcUnit;
@@ -577,24 +567,24 @@ namespace XPCLR
 				{
 					cdTblPtr = new ComponentDataTbl();
 					
-					//''' Component Name
+					// Component Name
 					m_Spread.Col = 1;
 					m_Spread.Row = nGCSetupRow;
 					cdTblPtr.strComponentName = m_Spread.Text;
 					
-					//''' Calibration Concn
+					// Calibration Concn
 					m_Spread.Col = 2;
 					m_Spread.Row = nGCSetupRow;
 					// Validation has already parsed these cells. If a conversion still throws, the
 					// collection keeps only the rows before it.
 					cdTblPtr.fCalibConc = (float) Convert.ToDouble(m_Spread.Text);
 					
-					//''' Calibration Uncertanity
+					// Calibration Uncertainty
 					m_Spread.Col = 3;
 					m_Spread.Row = nGCSetupRow;
 					cdTblPtr.fCalibConcUncertainty = (float) Convert.ToDouble(m_Spread.Text);
 					
-					//''' Component Unit
+					// Component Unit
 					m_Spread.Col = 4;
 					m_Spread.Row = nGCSetupRow;
 					cdTblPtr.strCalibConcUnit = m_Spread.Text;
@@ -638,7 +628,7 @@ namespace XPCLR
 					pageTimer.Enabled = false;
 					if (bGCTimeout)
 					{
-						DialogResult dRes = MessageBox.Show(this, "Module Validation Assistant closing due to page timeout", "MON2020", MessageBoxButtons.OK);
+						MessageBox.Show(this, "Module Validation Assistant closing due to page timeout", "MON2020", MessageBoxButtons.OK);
 					}
 					rcmWizard.CloseChangeModuleWizard(CMW_FINISH_STATUS.CMW_PAGE_TIMEOUT, false);
 					
@@ -698,7 +688,6 @@ namespace XPCLR
 				float fLEL = (float) (100 - fleoc);
 				m_Spread.Col = 2;
 				m_Spread.Row = nMethaneRow;
-				strValue = "";
 				strValue = string.Format("{0:g7}", fLEL);
 				m_Spread.Text = strValue;
 				
@@ -762,14 +751,12 @@ namespace XPCLR
 							// passes.
 							if (!(maxValue >= dataValue))
 							{
-								strMsg = "";
 								strMsg = string.Format("Column:{0}, Row:{1} exceeding its upper limit. Limit is {2}\r\n", strColName, nRowCounter.ToString(), maxValue.ToString());
 								strErrorMsg = strErrorMsg + strMsg;
 								bValue = false;
 							}
 							if (!(minValue <= dataValue))
 							{
-								strMsg = "";
 								strMsg = string.Format("Column:{0}, Row:{1} value lower than its limit. Limit is {2}\r\n", strColName, nRowCounter.ToString(), minValue.ToString());
 								strErrorMsg = strErrorMsg + strMsg;
 								bValue = false;
@@ -843,7 +830,7 @@ namespace XPCLR
 					{
 						// Each value is rounded to 5 places before summing, to match the "0.00000"
 						// display. For example, 1.234567 adds as 1.23457.
-						dConc = (double) System.Math.Round(dCellValue, 5);
+						dConc = System.Math.Round(dCellValue, 5);
 						dTotal = dTotal + dConc;
 					}
 				}
@@ -855,8 +842,7 @@ namespace XPCLR
 			}
 			if (bUnit_ppm_IsSelected)
 			{
-				double ee = (double) dTotal;
-				strValue = ((double) ee).ToString("0.00000");
+				strValue = dTotal.ToString("0.00000");
 				m_edTotalConcentration.Text = strValue + "%";
 			}
 			else
@@ -867,13 +853,12 @@ namespace XPCLR
 		private void OnChkAutoCalculateMethaneConc(System.Object sender, System.EventArgs e)
 		{
 			ChangeModuleWizard rcmWizard = null;
-			bool bMethaneChecked = true;
 			rcmWizard = (ChangeModuleWizard) Wizard;
 			if ((null != rcmWizard))
 			{
 				// Turning auto-calculate on recalculates at once. Turning it off only records the
 				// choice and leaves the current value.
-				if (m_chkMethaneConc.Checked == bMethaneChecked)
+				if (m_chkMethaneConc.Checked == true)
 				{
 					rcmWizard.m_bIsAutoCalcMethaneEnabled = true;
 					AutoCalulateMethaneConc();
