@@ -21,14 +21,12 @@ internal class XPHelpExt : XPHelp
 		// Only one pointer is ever set per constructor, so the dialog path wins when present.
 		if (m_pDialog != null)
 		{
-			CDialog* ptr = (CDialog*)m_pDialog;
-			*(int*)((nint)ptr + 128) = nHelpID;
+			((CDialog*)m_pDialog)->m_nIDHelp = nHelpID;
 			return;
 		}
 		if (m_pMainWindow != null)
 		{
-			CWnd* ptr2 = m_pMainWindow;
-			NativeMethods.SetWindowContextHelpId(*(int*)((nint)ptr2 + 32), (uint)nHelpID);
+			NativeMethods.SetWindowContextHelpId(m_pMainWindow->m_hWnd, (uint)nHelpID);
 			return;
 		}
 		// Reaching here means neither a dialog nor a main window was supplied.

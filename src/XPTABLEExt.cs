@@ -13,8 +13,7 @@ public class XPTABLEExt : XPTABLE2
 		// A null table pointer yields zero rows rather than a native call.
 		if (m_pTable != null)
 		{
-			XPTABLE* ptr = (XPTABLE*)m_pTable;
-			num = NativeMethods.GetTableStoredRows(ptr);
+			num = NativeMethods.GetTableStoredRows((XPTABLE*)m_pTable);
 		}
 		return num;
 	}
@@ -25,19 +24,9 @@ public class XPTABLEExt : XPTABLE2
 		bool result;
 		if (m_pTable != null)
 		{
-			XPTABLE* ptr = (XPTABLE*)m_pTable;
 			// A zero return from the native read means success; any nonzero value is reported as
 			// failure.
-			int num = NativeMethods.ReadTableData(ptr, false);
-
-			if (num != 0)
-			{
-				result = false;
-			}
-			else
-			{
-				result = true;
-			}
+			result = NativeMethods.ReadTableData((XPTABLE*)m_pTable, false) == 0;
 		}
 		else
 		{
@@ -51,8 +40,7 @@ public class XPTABLEExt : XPTABLE2
 		// A null table pointer sets nothing.
 		if (m_pTable != null)
 		{
-			XPTABLE* ptr = (XPTABLE*)m_pTable;
-			NativeMethods.SetTableData(ptr, strCol, nRow, val);
+			NativeMethods.SetTableData((XPTABLE*)m_pTable, strCol, nRow, val);
 		}
 	}
 
@@ -60,8 +48,7 @@ public class XPTABLEExt : XPTABLE2
 	{
 		if (m_pTable != null)
 		{
-			XPTABLE* ptr = (XPTABLE*)m_pTable;
-			NativeMethods.SetTableData(ptr, strCol, nRow, val);
+			NativeMethods.SetTableData((XPTABLE*)m_pTable, strCol, nRow, val);
 		}
 	}
 
@@ -70,8 +57,7 @@ public class XPTABLEExt : XPTABLE2
 		// A null table pointer leaves val as it is.
 		if (m_pTable != null)
 		{
-			XPTABLE* ptr = (XPTABLE*)m_pTable;
-			NativeMethods.GetTableData(ptr, strCol, nRow, ref val);
+			NativeMethods.GetTableData((XPTABLE*)m_pTable, strCol, nRow, ref val);
 		}
 	}
 
@@ -79,8 +65,7 @@ public class XPTABLEExt : XPTABLE2
 	{
 		if (m_pTable != null)
 		{
-			XPTABLE* ptr = (XPTABLE*)m_pTable;
-			NativeMethods.GetTableData(ptr, strCol, nRow, ref val);
+			NativeMethods.GetTableData((XPTABLE*)m_pTable, strCol, nRow, ref val);
 		}
 	}
 
@@ -90,8 +75,7 @@ public class XPTABLEExt : XPTABLE2
 		bool result = false;
 		if (m_pTable != null)
 		{
-			XPTABLE* ptr = (XPTABLE*)m_pTable;
-			result = NativeMethods.IsValidTableColumn(ptr, strCol);
+			result = NativeMethods.IsValidTableColumn((XPTABLE*)m_pTable, strCol);
 		}
 		return result;
 	}
@@ -102,9 +86,8 @@ public class XPTABLEExt : XPTABLE2
 		bool result = false;
 		if (m_pTable != null)
 		{
-			XPTABLE* ptr = (XPTABLE*)m_pTable;
 			// As for the read, zero from the native write means success.
-			result = NativeMethods.WriteTableData(ptr) == 0;
+			result = NativeMethods.WriteTableData((XPTABLE*)m_pTable) == 0;
 		}
 		return result;
 	}

@@ -226,7 +226,7 @@ namespace XPCLR
 			//
 			// Exit Wizard.
 			//
-			SetFinish((bool)true);
+			SetFinish(true);
 		}
 
 		//

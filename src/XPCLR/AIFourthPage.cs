@@ -121,7 +121,7 @@ namespace XPCLR
 			m_ptrAICalWizard.WriteAIConfigTable(0);
 
 			// Enable Wizard Exit
-			m_ptrAICalWizard.SetFinish((bool)true);
+			m_ptrAICalWizard.SetFinish(true);
 			retArg = true;
 
 			return retArg;

@@ -46,8 +46,7 @@ namespace XPCLR
 				this.m_hAOStatusTable = new XPTABLE2();
 				this.m_mode = 1;
 				this.m_nAONum = 1;
-				// Switch 2 equals AO_SWITCH_FIXED.
-				this.m_nSwitch = 2;
+				this.m_nSwitch = AOCalWizard.AO_SWITCH_FIXED;
 				this.m_fZeroAdj = 0f;
 				this.m_fFullAdj = 0f;
 				this.m_fFixedValue = 0f;
@@ -312,9 +311,9 @@ namespace XPCLR
 			float result = -1f;
 			float fZeromA = 4f;
 			float fFullmA = 20f;
-			if ((double)this.m_fFullScale != (double)this.m_fZeroScale)
+			if (this.m_fFullScale != this.m_fZeroScale)
 			{
-				result = (float)(((double)fEngineeringUnit - (double)this.m_fZeroScale) / ((double)this.m_fFullScale - (double)this.m_fZeroScale) * 16.0 + 4.0);
+				result = (float)(((double)fEngineeringUnit - this.m_fZeroScale) / ((double)this.m_fFullScale - this.m_fZeroScale) * (fFullmA - fZeromA) + fZeromA);
 			}
 			else
 			{

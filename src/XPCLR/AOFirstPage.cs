@@ -267,7 +267,7 @@ namespace XPCLR
 			cw.SetChanged(true);
 			
 			// Set the Analog Output Switch to enabled
-			cw.AOConfigTable.Set("switch", portNum, 2);
+			cw.AOConfigTable.Set("switch", portNum, AOCalWizard.AO_SWITCH_FIXED);
 
 			// Set the mininum limit
 			cw.AOConfigTable.Set("min_ma", portNum, AOCalWizard.AO_ZEROS_MA);

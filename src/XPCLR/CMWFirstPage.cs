@@ -270,7 +270,7 @@ namespace XPCLR
 			switch (enmModule)
 			{
 				case CHANGE_MODULE.ANALYTICAL_MODULE_CHANGED:			// set/Check Analytical Module
-					m_chkAnalyticalModule.Checked = bool.Parse("true");
+					m_chkAnalyticalModule.Checked = true;
 					this.m_btnConfigFile.Enabled = false;
 					break;
 
@@ -284,14 +284,14 @@ namespace XPCLR
 						m_chkAnalyticalModule.Checked = false;
 						m_chkAnalyticalModule.Enabled = false;
 					}
-					m_chkCPUBoard.Checked = bool.Parse("true");
+					m_chkCPUBoard.Checked = true;
 					this.m_lblConfigFilePath.Text = objWizard.m_strConfigPath;
 					m_btnConfigFile.Enabled = true;
 					break;
 
 				case CHANGE_MODULE.RESTORE_CONFIG_ANALYTICAL_MODULE:	// Check Analytical Module and OP
-					m_chkAnalyticalModule.Checked = bool.Parse("true");
-					m_chkCPUBoard.Checked = bool.Parse("true");
+					m_chkAnalyticalModule.Checked = true;
+					m_chkCPUBoard.Checked = true;
 					this.m_lblConfigFilePath.Text = objWizard.m_strConfigPath;
 					m_btnConfigFile.Enabled = true;
 					break;

@@ -139,7 +139,7 @@ namespace XPCLR
 			//
 			this.m_Spread.Location = new System.Drawing.Point(16, 98);
 			this.m_Spread.Name = "m_Spread";
-			((System.Windows.Forms.AxHost)(this.m_Spread)).OcxState = ((System.Windows.Forms.AxHost.State)(resources.GetObject("m_Spread.OcxState")));
+			this.m_Spread.OcxState = ((System.Windows.Forms.AxHost.State)(resources.GetObject("m_Spread.OcxState")));
 			this.m_Spread.Size = new System.Drawing.Size(458, 186);
 			this.m_Spread.TabIndex = 8;
 			this.m_Spread.EditModeEvent += new AxFPUSpreadADO._DSpreadEvents_EditModeEventHandler(this.OnEditModeEvent);
@@ -395,7 +395,7 @@ namespace XPCLR
 			m_Spread.ColsFrozen = 0;
 			m_Spread.OperationMode = OperationModeConstants.OperationModeNormal;
 			m_Spread.ScrollBarExtMode = true;
-			((Control)m_Spread).AutoSize = false;
+			m_Spread.AutoSize = false;
 			m_Spread.ScrollBars = ScrollBarsConstants.ScrollBarsBoth;
 			m_Spread.UserResize = UserResizeConstants.UserResizeColumns;
 			m_Spread.RetainSelBlock = false;
@@ -685,7 +685,7 @@ namespace XPCLR
 			
 			if (nMethaneRow != 0)
 			{
-				float fLEL = (float) (100 - fleoc);
+				float fLEL = 100 - fleoc;
 				m_Spread.Col = 2;
 				m_Spread.Row = nMethaneRow;
 				strValue = string.Format("{0:g7}", fLEL);
@@ -783,7 +783,7 @@ namespace XPCLR
 		
 		private void OnEditModeEvent(System.Object sender, AxFPUSpreadADO._DSpreadEvents_EditModeEvent e)
 		{
-			m_sEditMode = (short) e.mode;
+			m_sEditMode = e.mode;
 		}
 		
 		private void OnChangeEvent(System.Object sender, AxFPUSpreadADO._DSpreadEvents_ChangeEvent e)

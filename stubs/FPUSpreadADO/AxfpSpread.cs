@@ -87,11 +87,6 @@ namespace AxFPUSpreadADO
 			}
 		}
 
-		public static explicit operator AxHost(AxfpSpread spread)
-		{
-			return spread.m_axOcxStateHolder;
-		}
-
 		public int VisibleRows { get; set; }
 		public OperationModeConstants OperationMode { get; set; }
 		public bool ScrollBarExtMode { get; set; }
