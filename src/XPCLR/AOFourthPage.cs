@@ -158,16 +158,16 @@ namespace XPCLR
 		[return: MarshalAs(UnmanagedType.U1)]
 		protected override bool OnSetActive()
 		{
-			AOCalWizard aOCalWizard = null;
-			aOCalWizard = (AOCalWizard)base.Wizard;
+			AOCalWizard cw = null;
+			cw = (AOCalWizard)base.Wizard;
 			// Replaces the designer title with one naming the output number.
-			this.m_titleLabel.Text = aOCalWizard.GetAOTitle();
-			aOCalWizard.SetWizardButtons(WizardButton.Finish | WizardButton.Back);
-			this.textBoxOldZeroAdj.Text = string.Format("{0}", aOCalWizard.OldZeroAdj);
-			this.textBoxOldFullAdj.Text = string.Format("{0}", aOCalWizard.OldFullAdj);
-			this.textBoxNewZeroAdj.Text = string.Format("{0}", aOCalWizard.NewZeroAdj);
-			this.textBoxNewFullAdj.Text = string.Format("{0}", aOCalWizard.NewFullAdj);
-			aOCalWizard.XpHelp.PageNumber = 4;
+			this.m_titleLabel.Text = cw.GetAOTitle();
+			cw.SetWizardButtons(WizardButton.Finish | WizardButton.Back);
+			this.textBoxOldZeroAdj.Text = string.Format("{0}", cw.OldZeroAdj);
+			this.textBoxOldFullAdj.Text = string.Format("{0}", cw.OldFullAdj);
+			this.textBoxNewZeroAdj.Text = string.Format("{0}", cw.NewZeroAdj);
+			this.textBoxNewFullAdj.Text = string.Format("{0}", cw.NewFullAdj);
+			cw.XpHelp.PageNumber = 4;
 			return true;
 		}
 
@@ -179,17 +179,17 @@ namespace XPCLR
 		[return: MarshalAs(UnmanagedType.U1)]
 		protected override bool OnWizardFinish()
 		{
-			AOCalWizard aOCalWizard = null;
-			aOCalWizard = (AOCalWizard)base.Wizard;
+			AOCalWizard cw = null;
+			cw = (AOCalWizard)base.Wizard;
 			bool result;
-			if (!aOCalWizard.PreValidateWizardPage())
+			if (!cw.PreValidateWizardPage())
 			{
 				result = false;
 			}
 			else
 			{
-				aOCalWizard.WriteAOColumns(true);
-				aOCalWizard.SetChanged(false);
+				cw.WriteAOColumns(true);
+				cw.SetChanged(false);
 				result = true;
 			}
 			return result;
@@ -201,16 +201,16 @@ namespace XPCLR
 		/// </summary>
 		protected override string OnWizardBack()
 		{
-			AOCalWizard aOCalWizard = null;
-			aOCalWizard = (AOCalWizard)base.Wizard;
+			AOCalWizard cw = null;
+			cw = (AOCalWizard)base.Wizard;
 			string result;
-			if (!aOCalWizard.PreValidateWizardPage())
+			if (!cw.PreValidateWizardPage())
 			{
 				result = null;
 			}
 			else
 			{
-				aOCalWizard.SetWizardButtons(WizardButton.Next | WizardButton.Back);
+				cw.SetWizardButtons(WizardButton.Next | WizardButton.Back);
 				result = "";
 			}
 			return result;

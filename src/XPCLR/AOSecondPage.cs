@@ -200,7 +200,7 @@ namespace XPCLR
 			bool result;
 			int portNum;
 			float fval;
-			float zeroVal;
+			float fullVal;
 			int i;
 
 			cw = (AOCalWizard)Wizard;
@@ -251,14 +251,13 @@ namespace XPCLR
 				portNum = cw.AONum-1;
 
 				// Get full scale value
-				zeroVal = 0.0f;
-				// Here zeroVal holds the full_scale value. It is written to fixed_value and is the
-				// value the status loop waits for.
-				cw.AOConfigTable.Get("full_scale", portNum, ref zeroVal);
+				fullVal = 0.0f;
+				// fullVal is written to fixed_value and is the value the status loop waits for.
+				cw.AOConfigTable.Get("full_scale", portNum, ref fullVal);
 
 
 				// Set the appropriate value to fixed_value field
-				cw.AOConfigTable.Set("fixed_value", portNum, zeroVal);
+				cw.AOConfigTable.Set("fixed_value", portNum, fullVal);
 
 				// Write data to table
 				if (cw.AOConfigTable.WriteTableData() == false)
@@ -293,7 +292,7 @@ namespace XPCLR
 					currVal = 0.0f;
 					cw.AOStatusTable.Get("current_val", portNum, ref currVal);
 			
-					if (currVal == zeroVal)
+					if (currVal == fullVal)
 					{
 						break;
 					}
