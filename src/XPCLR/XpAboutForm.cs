@@ -323,23 +323,23 @@ namespace XPCLR
         /// </summary>
         private void InitVersionAndRegistration()
         {
-            string ROOT_KEY, HKEY_CURRENT_USER, REG_StringS, REG_COMPANY_KEY, REG_PROG_DE_KEY, REG_SETTINGS_KEY, RegName, RegCompany;
+            string ROOT_KEY, HKEY_CURRENT_USER, REG_SOFTWARE_KEY, REG_COMPANY_KEY, REG_PRODUCT_KEY, REG_SETTINGS_KEY, RegName, RegCompany;
             string strText = null;
 
             labelVersion.Text = labelVersion.Text + m_strVersion;
 
             // Registry
             HKEY_CURRENT_USER = "HKEY_CURRENT_USER";
-            REG_StringS = "Software";
+            REG_SOFTWARE_KEY = "Software";
             REG_COMPANY_KEY = "Velledex";
-            REG_PROG_DE_KEY = "MON2020";
+            REG_PRODUCT_KEY = "MON2020";
             REG_SETTINGS_KEY = "Settings";
 
             // Registry.GetValue takes a full path whose first segment names the hive, so the
             // result reads HKEY_CURRENT_USER\Software\Velledex\MON2020\Settings.
-            ROOT_KEY = HKEY_CURRENT_USER + @"\" + REG_StringS;
+            ROOT_KEY = HKEY_CURRENT_USER + @"\" + REG_SOFTWARE_KEY;
             ROOT_KEY = ROOT_KEY + @"\" + REG_COMPANY_KEY;
-            ROOT_KEY = ROOT_KEY + @"\" + REG_PROG_DE_KEY;
+            ROOT_KEY = ROOT_KEY + @"\" + REG_PRODUCT_KEY;
             ROOT_KEY = ROOT_KEY + @"\" + REG_SETTINGS_KEY;
 
             // GetValue returns the "" default when the key exists but the value does not, and null
