@@ -310,27 +310,26 @@ namespace XPCLR
 
 			if (null != hWizard.m_ptrChangeModuleExt)
 			{
-				bool bIsTimeout=false;
-				bool bIsCancel = false;
-				bIsTimeout = false;
+				bool bReadyToFinishForm = false;
+				bool bGCTimeout = false;
 
 				// A finish reported elsewhere closes the wizard silently; only a timeout shows a
 				// message first.
 				if (hWizard.m_ptrChangeModuleExt.IsChangeModuleFinishedOnLOI() == true)
 				{
-					bIsTimeout = true;
+					bReadyToFinishForm = true;
 				}
 				else if(true == hWizard.m_ptrChangeModuleExt.IsGCTimeout())
 				{
-					bIsCancel = true;
-					bIsTimeout = true;
+					bGCTimeout = true;
+					bReadyToFinishForm = true;
 				}
-				if (bIsTimeout == true)
+				if (bReadyToFinishForm == true)
 				{
 					// The timer stops before the message box so ticks cannot queue while the modal
 					// dialog is open.
 					pageTimer.Enabled = false;
-					if (bIsCancel == true)
+					if (bGCTimeout == true)
 					{
 						MessageBox.Show(this, "Module Validation Assistant closing due to page timeout", "MON2020", MessageBoxButtons.OK);
 					}

@@ -348,7 +348,7 @@ namespace XPCLR
 
 			if(objWizard.m_ptrChangeModuleExt != null)
 			{
-				bool bIsTimeout = false;
+				bool bReadyToFinishForm = false;
 				bool bFinishedEarly = false;
 
                 // A finish reported from the other interface closes the wizard silently; only a
@@ -358,15 +358,15 @@ namespace XPCLR
 
 				if (bFinishedEarly == true)
 				{
-					bIsTimeout = true;
+					bReadyToFinishForm = true;
 				}
 				else if (objWizard.m_ptrChangeModuleExt.IsGCTimeout())
 				{
 					// Wizard Timed out
-					bIsTimeout = true;
+					bReadyToFinishForm = true;
 				}
 				
-				if (bIsTimeout == true)
+				if (bReadyToFinishForm == true)
 				{
 					pageTimer.Enabled = false;
 

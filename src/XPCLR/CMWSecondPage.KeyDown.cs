@@ -18,8 +18,8 @@ namespace XPCLR
 				if (false == m_Spread.Lock)
 				{
 					m_Spread.Text = "";
-					AutoCalulateMethaneConc();
-					CalculationAndUpdateTotalConcentation();
+					AutoCalculateMethaneConc();
+					CalculationAndUpdateTotalConcentration();
 				}
 			}
 		}

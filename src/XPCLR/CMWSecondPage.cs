@@ -209,7 +209,7 @@ namespace XPCLR
 				}
 				if ((rcmWizard.m_ptrChangeModuleExt != null))
 				{
-					bool bRetorationSuccess = true;
+					bool bRestorationSuccess = true;
 					if ((rcmWizard.GetChangeModule() == CHANGE_MODULE.MODULE_CHANGE) || (rcmWizard.GetChangeModule() == CHANGE_MODULE.MODULE_VALIDATE))
 					{
 						// The configuration is restored at most once. The flag set below stops a
@@ -223,7 +223,7 @@ namespace XPCLR
 								// the next attempt retries.
 								if (!rcmWizard.m_ptrChangeModuleExt.RestoreConfigurationToGC(rcmWizard.m_strConfigPath, hLoadingForm))
 								{
-									bRetorationSuccess = false;
+									bRestorationSuccess = false;
 									MessageBox.Show(this, "Configuration restore failed. Please select valid configuration file in first page of assistant and try again", "MON2020", MessageBoxButtons.OK);
 									return null;
 								}
@@ -233,7 +233,7 @@ namespace XPCLR
 					
 					// This also runs for CC_SERIES_CHANGE, which never restores but still writes
 					// values and the methane setting.
-					if (bRetorationSuccess == true)
+					if (bRestorationSuccess == true)
 					{
 						rcmWizard.m_bIsConfigurationRestored = true;
 						
@@ -356,9 +356,9 @@ namespace XPCLR
 			if (rcmWizard.m_ptrChangeModuleExt != null)
 			{
 				int nXCoOrdinates = m_nSpreadXCoOrdinates;
-				int nyCoOrdinates = m_nSpreadYCoOrdinates;
-				rcmWizard.m_ptrChangeModuleExt.GetXYCoordinatesForSpread(ref nXCoOrdinates, ref nyCoOrdinates);
-				Point spreadPoint = new Point(nXCoOrdinates, nyCoOrdinates);
+				int nYCoOrdinates = m_nSpreadYCoOrdinates;
+				rcmWizard.m_ptrChangeModuleExt.GetXYCoordinatesForSpread(ref nXCoOrdinates, ref nYCoOrdinates);
+				Point spreadPoint = new Point(nXCoOrdinates, nYCoOrdinates);
 				m_Spread.Location = spreadPoint;
 				// The checkbox mirrors m_bIsAutoCalcMethaneEnabled.
 				if (true == rcmWizard.m_bIsAutoCalcMethaneEnabled)
@@ -372,7 +372,7 @@ namespace XPCLR
 			}
 			// The total is refreshed after loading, because setting cell text from code is not
 			// relied on to raise Change.
-			CalculationAndUpdateTotalConcentation();
+			CalculationAndUpdateTotalConcentration();
 			
 			rcmWizard.XpHelp.PageNumber = 2;
 			
@@ -637,7 +637,7 @@ namespace XPCLR
 			}
 		}
 		
-		protected void AutoCalulateMethaneConc()
+		protected void AutoCalculateMethaneConc()
 		{
 			// With auto-calculate off, the Methane cell stays as the operator typed it.
 			if (!(m_chkMethaneConc.Checked == true))
@@ -648,11 +648,11 @@ namespace XPCLR
 			int RowNum;
 			float fCalibConc;
 			int nMethaneRow;
-			float fleoc;
+			float fOtherConc;
 			double dCellValue;
 			string strValue = null;
 			
-			fleoc = 0f;
+			fOtherConc = 0f;
 			nMethaneRow = 0;
 			fCalibConc = 0f;
 			for (RowNum = 1; RowNum <= m_Spread.MaxRows; RowNum++)
@@ -678,22 +678,22 @@ namespace XPCLR
 					m_Spread.Row = RowNum;
 					if (double.TryParse(m_Spread.Text, out dCellValue))
 					{
-						fleoc = fleoc + (float) dCellValue;
+						fOtherConc = fOtherConc + (float) dCellValue;
 					}
 				}
 			}
 			
 			if (nMethaneRow != 0)
 			{
-				float fLEL = 100 - fleoc;
+				float fMethaneConc = 100 - fOtherConc;
 				m_Spread.Col = 2;
 				m_Spread.Row = nMethaneRow;
-				strValue = string.Format("{0:g7}", fLEL);
+				strValue = string.Format("{0:g7}", fMethaneConc);
 				m_Spread.Text = strValue;
 				
 				// The cell flashes bold for 300 ms only when the balance differs from what it
 				// held, so a change the operator did not type stands out.
-				if ((fCalibConc != fLEL))
+				if ((fCalibConc != fMethaneConc))
 				{
 					m_Spread.FontBold = true;
 					m_Spread.Refresh();
@@ -789,11 +789,11 @@ namespace XPCLR
 		private void OnChangeEvent(System.Object sender, AxFPUSpreadADO._DSpreadEvents_ChangeEvent e)
 		{
 			// Methane is updated before the total so the total includes the new balance.
-			AutoCalulateMethaneConc();
-			CalculationAndUpdateTotalConcentation();
+			AutoCalculateMethaneConc();
+			CalculationAndUpdateTotalConcentration();
 		}
 		
-		private void CalculationAndUpdateTotalConcentation()
+		private void CalculationAndUpdateTotalConcentration()
 		{
 			int RowNum;
 			double dConc;
@@ -861,8 +861,8 @@ namespace XPCLR
 				if (m_chkMethaneConc.Checked == true)
 				{
 					rcmWizard.m_bIsAutoCalcMethaneEnabled = true;
-					AutoCalulateMethaneConc();
-					CalculationAndUpdateTotalConcentation();
+					AutoCalculateMethaneConc();
+					CalculationAndUpdateTotalConcentration();
 				}
 				else
 				{

@@ -153,7 +153,7 @@ namespace XPCLR
                 m_subtitleLabel.Text = "Step 4 of 4";
             }
 
-            // While this page is shown, the timer runs OnPageTimeOut once a second.
+            // While this page is shown, the timer runs OnPageTimeout once a second.
             pageTimer.Enabled = true;
             pageTimer.Interval = 1000;
             l_ptrChgModuleWizardBase.SetWizardButtons(WizardButton.Back | WizardButton.Finish);
@@ -192,7 +192,7 @@ namespace XPCLR
         /// A finished validation closes the assistant silently. A communication timeout shows a
         /// message first. Both cases close with the timed-out status.
         /// </summary>
-        protected void OnPageTimeOut()
+        protected void OnPageTimeout()
         {
             ChangeModuleWizard l_ptrChgModuleWizardBase = null;
             bool l_bFinishMsgToBeDispd = false;
@@ -233,7 +233,7 @@ namespace XPCLR
 
         private void OnTimerEvent(System.Object sender,System.EventArgs e)
         {
-            OnPageTimeOut();
+            OnPageTimeout();
         } 
     }
 }
