@@ -116,16 +116,16 @@ namespace XPCLR
 /// </summary>
 protected override bool OnSetActive()
 {
-    AICalWizard m_ptrAICalWizard = null;
-    m_ptrAICalWizard = (AICalWizard)Wizard;
+    AICalWizard ptrAICalWizard = null;
+    ptrAICalWizard = (AICalWizard)Wizard;
 
-    m_titleLabel.Text = m_ptrAICalWizard.GetAITitle();
+    m_titleLabel.Text = ptrAICalWizard.GetAITitle();
 
     // Next
-    m_ptrAICalWizard.SetWizardButtons( WizardButton.Next );
+    ptrAICalWizard.SetWizardButtons( WizardButton.Next );
 
     // Help Page Number
-    m_ptrAICalWizard.XpHelp.PageNumber = 1;
+    ptrAICalWizard.XpHelp.PageNumber = 1;
 
     return true;
 }

@@ -110,18 +110,18 @@ namespace XPCLR
 
 			bool	retArg = false;
 
-			AICalWizard	m_ptrAICalWizard = null;
-			m_ptrAICalWizard = (AICalWizard)Wizard;
+			AICalWizard	ptrAICalWizard = null;
+			ptrAICalWizard = (AICalWizard)Wizard;
 
 			// Validate the values
-			if (m_ptrAICalWizard.PreValidateWizardPage() == false)
+			if (ptrAICalWizard.PreValidateWizardPage() == false)
 				return retArg;
 
 			// Write Config Entry (update command)
-			m_ptrAICalWizard.WriteAIConfigTable(0);
+			ptrAICalWizard.WriteAIConfigTable(0);
 
 			// Enable Wizard Exit
-			m_ptrAICalWizard.SetFinish(true);
+			ptrAICalWizard.SetFinish(true);
 			retArg = true;
 
 			return retArg;
@@ -135,16 +135,16 @@ namespace XPCLR
 		{
 			bool	retArg = false;
 
-			AICalWizard		m_ptrAICalWizard = null;
-			m_ptrAICalWizard = (AICalWizard)Wizard;
+			AICalWizard		ptrAICalWizard = null;
+			ptrAICalWizard = (AICalWizard)Wizard;
 
-			m_titleLabel.Text = m_ptrAICalWizard.GetAITitle();
+			m_titleLabel.Text = ptrAICalWizard.GetAITitle();
 
 			// Finish Enable
-			m_ptrAICalWizard.SetWizardButtons( WizardButton.Finish);
+			ptrAICalWizard.SetWizardButtons( WizardButton.Finish);
 
 			// Help Page Number
-			m_ptrAICalWizard.XpHelp.PageNumber = 4;
+			ptrAICalWizard.XpHelp.PageNumber = 4;
 
 			retArg = true;
 

@@ -104,11 +104,11 @@ namespace XPCLR
 /// </summary>
 protected override string OnWizardNext()
 {
-    AICalWizard m_ptrAICalWizard = null;
-    m_ptrAICalWizard = (AICalWizard)Wizard;
+    AICalWizard ptrAICalWizard = null;
+    ptrAICalWizard = (AICalWizard)Wizard;
 
     // Validate the values
-    if( m_ptrAICalWizard.PreValidateWizardPage() == false )
+    if( ptrAICalWizard.PreValidateWizardPage() == false )
     {
         return null;
     }
@@ -122,16 +122,16 @@ protected override string OnWizardNext()
 /// </summary>
 protected override bool OnSetActive()
 {
-    AICalWizard m_ptrAICalWizard = null;
-    m_ptrAICalWizard = (AICalWizard)Wizard;
+    AICalWizard ptrAICalWizard = null;
+    ptrAICalWizard = (AICalWizard)Wizard;
 
-    m_titleLabel.Text = m_ptrAICalWizard.GetAITitle();
+    m_titleLabel.Text = ptrAICalWizard.GetAITitle();
 
     // Back and Next
-    m_ptrAICalWizard.SetWizardButtons( WizardButton.Back | WizardButton.Next );
+    ptrAICalWizard.SetWizardButtons( WizardButton.Back | WizardButton.Next );
 
     // Help Page Number
-    m_ptrAICalWizard.XpHelp.PageNumber = 2;
+    ptrAICalWizard.XpHelp.PageNumber = 2;
 
     return true;
 }

@@ -117,21 +117,21 @@ namespace XPCLR
 /// </summary>
 protected override string OnWizardNext()
 {
-    AICalWizard m_ptrAICalWizard = null;
-    m_ptrAICalWizard = (AICalWizard)Wizard;
+    AICalWizard ptrAICalWizard = null;
+    ptrAICalWizard = (AICalWizard)Wizard;
 
     // Validate the values  
-    if( m_ptrAICalWizard.PreValidateWizardPage() == false )
+    if( ptrAICalWizard.PreValidateWizardPage() == false )
     {
         return null;
     }
 
     // Write Config Entry (full scale command)
-    m_ptrAICalWizard.WriteAIConfigTable( 3 );
+    ptrAICalWizard.WriteAIConfigTable( 3 );
 
     m_progressBar.Visible = true;
 
-	m_ptrAICalWizard.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+	ptrAICalWizard.Cursor = System.Windows.Forms.Cursors.WaitCursor;
 
 	// Update the progress visual
 	for ( int i=0; i<5; i++)
@@ -140,7 +140,7 @@ protected override string OnWizardNext()
         System.Threading.Thread.Sleep(1000); //interval in milliseconds
     }
 
-	m_ptrAICalWizard.Cursor = System.Windows.Forms.Cursors.Default;
+	ptrAICalWizard.Cursor = System.Windows.Forms.Cursors.Default;
     m_progressBar.Visible = false;
 
     return "";
@@ -152,16 +152,16 @@ protected override string OnWizardNext()
 /// </summary>
 protected override bool OnSetActive()
 {
-    AICalWizard m_ptrAICalWizard = null;
-    m_ptrAICalWizard = (AICalWizard)Wizard;
+    AICalWizard ptrAICalWizard = null;
+    ptrAICalWizard = (AICalWizard)Wizard;
 
-    m_titleLabel.Text = m_ptrAICalWizard.GetAITitle();
+    m_titleLabel.Text = ptrAICalWizard.GetAITitle();
 
     // Next
-    m_ptrAICalWizard.SetWizardButtons( WizardButton.Next );
+    ptrAICalWizard.SetWizardButtons( WizardButton.Next );
 
     // Help Page Number
-    m_ptrAICalWizard.XpHelp.PageNumber = 3;
+    ptrAICalWizard.XpHelp.PageNumber = 3;
 
     return true;
 }
