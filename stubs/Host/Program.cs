@@ -14,12 +14,12 @@ public static unsafe class Program
 	[STAThread]
 	public static int Main(string[] astrArgs)
 	{
-		string strJob = astrArgs.Length > 0 ? astrArgs[0] : "";
+		string strDialog = astrArgs.Length > 0 ? astrArgs[0] : "";
 		int nArg = astrArgs.Length > 1 ? int.Parse(astrArgs[1]) : -1;
 		Form form;
 
 		Analyzer.PowerUp();
-		switch (strJob)
+		switch (strDialog)
 		{
 			case "ai":
 				form = CreateAICalWizard(nArg < 0 ? 1 : nArg, Allocate<CDialogEx>());
