@@ -139,7 +139,6 @@ namespace XPCLR
 			bool			bRetVal = false;
 			string			strErrMsg = null;
 
-			bRetVal = false;
 			nIndx = GetAINum() - 1;
 
 			int nTotalRows = AIConfigTable.GetStoredRows();
@@ -173,9 +172,7 @@ namespace XPCLR
 
 		public string GetAITitle()
 		{
-			string	retArg = null;
-
-			retArg = "Analog Input " ;
+			string	retArg = "Analog Input " ;
 			retArg += GetAINum();
 			retArg += " Calibration";
 

@@ -108,23 +108,20 @@ namespace XPCLR
 		protected override bool OnWizardFinish()
 		{
 
-			bool	retArg = false;
-
 			AICalWizard	ptrAICalWizard = null;
 			ptrAICalWizard = (AICalWizard)Wizard;
 
 			// Validate the values
 			if (ptrAICalWizard.PreValidateWizardPage() == false)
-				return retArg;
+				return false;
 
 			// Write Config Entry (update command)
 			ptrAICalWizard.WriteAIConfigTable(0);
 
 			// Enable Wizard Exit
 			ptrAICalWizard.SetFinish(true);
-			retArg = true;
 
-			return retArg;
+			return true;
 
 		} //end OnWizardFinish
 
@@ -133,8 +130,6 @@ namespace XPCLR
 		/// </summary>
 		protected override bool OnSetActive()
 		{
-			bool	retArg = false;
-
 			AICalWizard		ptrAICalWizard = null;
 			ptrAICalWizard = (AICalWizard)Wizard;
 
@@ -146,9 +141,7 @@ namespace XPCLR
 			// Help Page Number
 			ptrAICalWizard.XpHelp.PageNumber = 4;
 
-			retArg = true;
-
-			return retArg;
+			return true;
 		} //end OnSetActive
 
     }

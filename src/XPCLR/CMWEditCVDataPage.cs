@@ -285,7 +285,6 @@ namespace XPCLR
         {
             ChangeModuleWizard l_ptrChgModuleWizardBase = null;
             string l_CalGasEnergyValUnit = null;
-            Exception ex = null;
             l_ptrChgModuleWizardBase = (ChangeModuleWizard)Wizard;
             if (null != l_ptrChgModuleWizardBase)
             {
@@ -400,8 +399,7 @@ namespace XPCLR
                     {
                         // A failure while loading is shown to the user, and the page still opens
                         // with whatever the grid already holds.
-                        ex = e;
-                        MessageBox.Show(this, ex.Message, "MON2020");
+                        MessageBox.Show(this, e.Message, "MON2020");
                     }
                 }
             }
@@ -461,7 +459,6 @@ namespace XPCLR
             double LdCalGasEnergyVal = 0;
             double LdCalGasEnergyUL, LdCalGasEnergyLL, LdEnergyDevLimitUL, LdEnergyDevLimitLL;
 
-            Exception ex = null;
             ChangeModuleWizard l_ptrChgModuleWizardBase = null;
             l_strPrintMessage = "";
             LdCalGasEnergyVal = 0;
@@ -585,8 +582,7 @@ namespace XPCLR
             {
                 // An exception gets its own box and keeps the user on the page. Lines collected
                 // before it still follow if a check had already failed.
-                ex = e;
-                MessageBox.Show(this, ex.Message, "MON2020");
+                MessageBox.Show(this, e.Message, "MON2020");
                 l_bValidateStatus = false;
             }
 

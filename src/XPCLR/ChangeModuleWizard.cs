@@ -275,7 +275,6 @@ namespace XPCLR
         /// </summary>
         public void CloseChangeModuleWizard(CMW_FINISH_STATUS enmCMWStatus, bool bForceCloseCMW)
         {
-            bool bClose = true;
             switch (enmCMWStatus)
             {
                 case CMW_FINISH_STATUS.CMW_CM_CANCEL:
@@ -302,19 +301,19 @@ namespace XPCLR
                         WriteGCConfigTableData(enmCMWStatus);
                         // This flag must be set before Close; OnCloseForm tests it so closing does
                         // not ask again.
-                        m_bFinishWizard = bClose;
+                        m_bFinishWizard = true;
                     }
 
                     break;
                 case CMW_FINISH_STATUS.CMW_CM_FINISHED:
                     WriteGCConfigTableData(enmCMWStatus);
-                    m_bFinishWizard = bClose;
+                    m_bFinishWizard = true;
                     break;
                 default:
-                    m_bFinishWizard = bClose;
+                    m_bFinishWizard = true;
                     break;
             }
-            if (m_bFinishWizard == bClose)
+            if (m_bFinishWizard == true)
             {
                 // Page timers stop before cleanup so no tick runs during closing.
                 KillAllPageTimer();
