@@ -63,7 +63,7 @@ namespace XPCLR
             }
         }
 
-        private void components_Dispose()
+        private void DisposeComponents()
         {
             if (null != components)
             {
@@ -442,7 +442,7 @@ namespace XPCLR
             {
                 try
                 {
-                    components_Dispose();
+                    DisposeComponents();
                 }
                 finally
                 {
